@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MapTip : MonoBehaviour {
+
+	public void TweenEnd()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class UIMercanarySkill : MonoBehaviour {
+
+    public UILabel name;
+    public UILabel note;
+	// Use this for initialization
+	void Start () {
+	
+	}
+
+    public void Show(MercenarSkillInfo mi)
+    {
+        name.SetText(mi.GetName());
+        note.SetText(mi.GetNote());
+    }
+	
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class CreateAvaR
+{
+
+    public PlayerPackage_R player;
+}

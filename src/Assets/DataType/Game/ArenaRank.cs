@@ -1,0 +1,9 @@
+using UnityEngine;
+using MiniJSON;
+
+public class ArenaPlayerRank
+{
+    public int svr_arenaRank;
+    public string _id;
+
+}

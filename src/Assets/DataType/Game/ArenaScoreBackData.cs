@@ -1,0 +1,11 @@
+using UnityEngine;
+public class ArenaScoreBackData
+{
+
+    public RankInfo attacker;
+    public RankInfo defense;
+    public string winer;
+    public long timestmp;
+    public int swop;
+    
+}

@@ -1,0 +1,6 @@
+using System.Web;
+
+public class AllUseDiamondData
+{
+    public int useCount;
+}

@@ -1,0 +1,6 @@
+using System.Web;
+
+public class FirstList
+{
+    public string isFirst;
+}

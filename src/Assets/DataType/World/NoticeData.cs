@@ -1,0 +1,5 @@
+using System.Web;
+public class NoticeData
+{
+    public string notice;
+}

@@ -1,0 +1,6 @@
+using System.Web;
+
+public class OnPlayerRank
+{
+    public int rank;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using MiniJSON;
+public class TimeStamp
+{
+
+    public long timestamp;
+}

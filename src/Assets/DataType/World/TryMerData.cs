@@ -1,0 +1,9 @@
+using System;
+using System.Web;
+[Serializable]
+public class TryMerRevData
+{
+    public string mid;
+    public int Start;
+    public int End;
+}

@@ -1,0 +1,8 @@
+using System.Web;
+
+public class UpLvData
+{
+    public long timestamp;
+    public int lv;
+
+}

@@ -1,0 +1,7 @@
+using System;
+using System.Web;
+[Serializable]
+public class UseKeyData
+{
+    public int code;
+}

@@ -1,0 +1,333 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System;
+using DG.Tweening;
+
+public class UIPlayerPanel :ButtonInterface
+{
+    public RolePropertyUI proUI;
+
+    public UILabel NameLabel;
+    public GameObject ManPlayer;
+    public GameObject WomanPlayer;
+    public UILabel LevelLabel;
+    public UILabel times;
+    public UISprite TimeFilledSprite;
+    public GameObject Introduction;
+    public GameObject Upgrade;
+    public UISprite UpgradeBtnImage;
+    public BoxCollider UpgradeBtnBoxCollider;
+    public GameObject Element;
+    public GameObject MaxState;
+    public GameObject State;
+    public UISprite OkBtn;
+    public BoxCollider OkBtnBoxCollider;
+    public ExercisesItem ExeItem;
+    public Transform BackBtn;
+    public GameObject TimeState;
+    public UILabel DiamondLabel;
+    public GameObject ChangeExer;
+    public TweenNums PowerNum;
+    public GameObject PlayerLevelPanel;
+    public GameObject ManLabel;
+    public GameObject WomanLabel;
+    public UISprite LeftArrow;
+    public UISprite RightArrow;
+    System.Action backAction;
+
+    System.Action ChangeExercises;
+
+    bool needListener = false;
+
+    public void Init(RoleInfo inf, System.Action back, System.Action changeExercises)
+    {
+        PowerNum.GetBattlePowerNum().Init(Singleton<PlayerData>.Instance.GetSelfDataBattleNum());
+        OpenNoviceGuide();
+
+        info = inf;
+        if (Singleton<PlayerData>.Instance.selfData.GetLv() > Singleton<PlayerData>.Instance.selfData.GetCurrentExeciseInfo().GetLvMax())
+        {
+            times.SetText("暂停修炼");
+        }
+        else
+        {
+            times.text = GameTimer.GetTimeToString(info.GetRemainigTimes());
+        }
+        backAction = back;
+        ChangeExercises = changeExercises;
+        NameLabel.text = Singleton<PlayerData>.Instance.selfData.GetNickName();
+        info.ResetCurrentPro();
+        ManPlayer.SetActive(Singleton<PlayerData>.Instance.selfData.IsMan());
+        WomanPlayer.SetActive(!Singleton<PlayerData>.Instance.selfData.IsMan());
+
+        UpgradeBtnImage.gameObject.SetActive(!info.IsUpgrading());
+        TimeState.SetActive(info.IsUpgrading());
+        UpgradeBtnBoxCollider.enabled = !info.IsUpgrading();
+        ExeItem.Init(Singleton<PlayerData>.Instance.selfData.GetCurrentExeciseInfo(), null, null, null);
+        List<ExerciseInfo> exerciseinfo = Singleton<PlayerData>.Instance.selfData.GetAllExrecises();
+        int returnNum = 0;
+        foreach (var item in exerciseinfo)
+        {
+            if (item.IsActive())
+                returnNum++;
+        }
+        ChangeExer.SetActive(!Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.Exercises));
+        bool isGrey = returnNum < 2;
+        GreyUIController.GetInstance().ChangeUISpriteToGray(LeftArrow, isGrey, GreyUIController.AtlasName.WorldMap);
+        GreyUIController.GetInstance().ChangeUISpriteToGray(RightArrow, isGrey, GreyUIController.AtlasName.WorldMap);
+        Refresh();
+    }
+    void Refresh()
+    {
+        if (Singleton<PlayerData>.Instance.selfData.GetLv() >= GameConfig.ROLE_MAX_LV)
+        {
+            MaxState.SetActive(true);
+            State.SetActive(false);
+        }
+        else
+        {
+
+            MaxState.SetActive(false);
+            State.SetActive(true);
+        }
+
+        LevelLabel.text = GameDB.GetRoleTitle(info.GetLv(false));
+
+        proUI.Init(info.GetCurrentPro());
+        PowerNum.from = PowerNum.GetBattlePowerNum().GetCrtNum();
+        PowerNum.to = Singleton<PlayerData>.Instance.GetSelfDataBattleNum();
+        PowerNum.ResetToBeginning();
+        PowerNum.PlayForward();
+    }
+    void FixedUpdate()
+    {
+        if (info != null)
+        {
+            if (info.IsUpgrading())
+            {
+                isShowTip = false;
+                if (Singleton<PlayerData>.Instance.selfData.GetLv() > Singleton<PlayerData>.Instance.selfData.GetCurrentExeciseInfo().GetLvMax())
+                {
+                    times.SetText("暂停修炼");
+                }
+                else
+                {
+                    times.text = GameTimer.GetTimeToString(info.GetRemainigTimes());
+                }
+                TimeFilledSprite.width = (int)((1f - (float)info.GetRemainigTimes() / (float)info.GetCurrentLevupNeedTime()) * 235);
+                DiamondLabel.text = info.TimeToDiamond().ToString();
+            }
+            if (info.IsWaitOpen() || info.UpgradeIsComplate())
+            {
+                if (isShowTip) return;
+
+                isShowTip = true;
+                if (Singleton<PlayerData>.Instance.selfData.GetLv() < GameConfig.ROLE_MAX_LV)
+                {
+                    TipTools.ShowTip("修炼完成", 2f);
+                }
+                UpgradeBtnImage.gameObject.SetActive(true);
+                TimeState.SetActive(false);
+                TimeFilledSprite.width = 235;
+                UpgradeBtnBoxCollider.enabled = true;
+                times.text = string.Empty;
+                Refresh();
+            }
+        }
+    }
+    bool isShowTip = false;
+
+    bool isGuide = false;
+
+    RoleInfo info;
+    /// <summary>
+    /// 升级界面Ok按钮调用的函数
+    /// </summary>
+    public void Updrade()
+    {
+        Debug.Log("===================================");
+        if (isGuide)
+        {
+            NoviceGuide.ClearHightLight();
+            NoviceGuide.SetHightLight(BackBtn.transform, "退出", -1);
+        }
+        Upgrade.SetActive(false);
+        if (info.IsWaitOpen())
+        {
+            info.SetAddLv(AddLvBack);
+        }
+        else if (info.IsOpen()) 
+        {
+            AddLvBack();
+        }
+    }
+
+    private void AddLvBack()
+    {
+
+        if (Singleton<PlayerData>.Instance.selfData.GetCurrentExeciseInfo().GetLvMax() > Singleton<PlayerData>.Instance.selfData.GetLv())
+        {
+            info.SetComplate();
+
+            AudioTools.instance.GetAudioManager().PlaySE("Upgrade");
+            if (info.StartUpgrade(Singleton<PlayerData>.Instance.selfData.GetLv()))
+            {
+                Refresh();
+                UpgradeBtnImage.gameObject.SetActive(false);
+                TimeState.SetActive(true);
+                UpgradeBtnBoxCollider.enabled = false;
+            }
+            else
+            {
+                UpgradeBtnImage.gameObject.SetActive(false);
+                TimeState.SetActive(false);
+                TipTools.ShowTip("已经达到满级!", 3f);
+            }
+        }
+        else
+        {
+            TipTools.ShowTip("秘籍无法提升人物等级，请更换高级秘籍！", 1f);
+        }
+        
+        AudioTools.instance.GetNativeProxy().LoginRank(Singleton<PlayerData>.Instance.selfData.GetLv().ToString());
+        Singleton<BatNet>.Instance.SavePlayerData();
+    }
+
+
+    public override void procTouchUp(GameObject n)
+    {
+        switch (n.name)
+        {
+            case "BackBtn":
+                if(isGuide)
+                {
+                    EndNoviceGuide();
+                }
+                if (backAction != null) backAction();
+                break;
+            case "LevelShowBtn":
+                PlayerLevelPanel.SetActive(true);
+                PlayerLevelPanel.GetComponentInChildren<TweenScale>().ResetToBeginning();
+                PlayerLevelPanel.GetComponentInChildren<TweenScale>().PlayForward();
+                ManLabel.SetActive(Singleton<PlayerData>.Instance.selfData.IsMan());
+                WomanLabel.SetActive(!Singleton<PlayerData>.Instance.selfData.IsMan());
+                break;
+            case "PlayerLevelPanel":
+                PlayerLevelPanel.SetActive(false);
+                break;
+            case "HelpBtn":
+                Introduction.SetActive(true);
+                break;
+            case "ElementBtn":
+                Element.SetActive(true);
+                break;
+            case "ElementBG":
+                Element.SetActive(false);
+                break;
+            case "IntroductionBG":
+                Introduction.SetActive(false);
+                break;
+            case "UpgradeBG":
+                Upgrade.SetActive(false);
+                break;
+            case "UpgradeBtn":
+                if (isGuide)
+                {
+                    NoviceGuide.ClearHightLight();
+                    NoviceGuide.SetHightLight(OkBtn.transform, "确定", -1);
+                }
+                Upgrade.SetActive(true);
+                Upgrade.GetComponent<UIRoleUpgrade>().Init(Updrade, info);
+                break;
+            case "ChangeExerBtn":
+                break;
+            case "LeftArrow":
+                List<ExerciseInfo> exerciseinfo1 = Singleton<PlayerData>.Instance.selfData.GetAllExrecises();
+                int index = exerciseinfo1.IndexOf(info.GetExerciseInfo()) - 1;
+                ChangeExr(index, exerciseinfo1, -1);
+                ExeItem.PlayAnim(0);
+                ExeItem.PlayAnim(1);
+                break;
+            case "RightArrow":
+                exerciseinfo1 = Singleton<PlayerData>.Instance.selfData.GetAllExrecises();
+                index = exerciseinfo1.IndexOf(info.GetExerciseInfo()) + 1;
+                ChangeExr(index, exerciseinfo1, 1);
+                ExeItem.PlayAnim(1);
+                ExeItem.PlayAnim(0);
+                break;
+            case "OneKeyPracticeBtn":
+                
+                TipTools.ShowDailog(string.Format(
+                    Singleton<TextTool>.Instance.LanguageForNGUI("是否花费{0}钻石一键升级？"), info.TimeToDiamond()),
+                    true, OneKeyPractice, CaneclOneKey);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// 花费钻石一键升级
+    /// </summary>
+    private void OneKeyPractice()
+    {
+        if(Singleton<PlayerData>.Instance.UseDaimond(info.TimeToDiamond()))
+        {
+            info.AddLv();
+            info.SetOneKeyPractice();
+            TipTools.ShowTip(string.Format(
+                Singleton<TextTool>.Instance.LanguageForNGUI("晋升为{0}！"),
+                GameDB.GetRoleTitle(Singleton<PlayerData>.Instance.selfData.GetLv())), 1f);
+        }
+    }
+
+    private void CaneclOneKey()
+    {
+        
+    }
+
+    private void ChangeExr(int index,List<ExerciseInfo> einfo,int left)
+    {
+        if (index >= einfo.Count || index<0)
+        {
+            if (left == 1)
+            {
+                ChangeExr(0, einfo,left);
+            }
+            else
+            {
+                ChangeExr(einfo.Count - 1, einfo,left);
+            }
+        }
+        else if (einfo[index].IsActive())
+        {
+            info.UpdateExerciseInfo(einfo[index]);
+            ExeItem.Init(einfo[index], null, null, null);
+        }
+        else ChangeExr(index + left, einfo,left);
+        info.ResetCurrentPro();
+        Refresh();
+        if (Singleton<PlayerData>.Instance.selfData.GetLv() > Singleton<PlayerData>.Instance.selfData.GetCurrentExeciseInfo().GetLvMax())
+        {
+            times.SetText("暂停修炼");
+        }
+        else
+        {
+            times.text = GameTimer.GetTimeToString(info.GetRemainigTimes());
+        }
+    }
+
+    public void OpenNoviceGuide()
+    {
+        if(Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.PlayerGuide))
+        {
+            isGuide = true;
+            NoviceGuide.SetHightLight(UpgradeBtnImage.transform, "点击升级，提升人物等级，每升级后，\n需要再修炼一段时间后方可再次升级", -1);
+        }
+    }
+    public void EndNoviceGuide()
+    {
+        isGuide = false;
+        NoviceGuide.ClearHightLight();
+        NoviceGuide.NoviceGuideGameObject.SetActive(false);
+        Singleton<PlayerData>.Instance.CloseGuide(GuideIndex.PlayerGuide);
+    }
+}

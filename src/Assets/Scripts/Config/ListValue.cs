@@ -1,0 +1,89 @@
+using UnityEngine;
+
+public class ListValue
+{
+    public long[] list;
+
+    public ListValue(string _value)
+    {
+        Init(_value);
+    }
+
+    public ListValue()
+    {
+    }
+
+    public static readonly char[] ValueSplit = new char[] { ',' };
+
+    public void Clear()
+    {
+        list = null;
+    }
+
+    public int ListCount()
+    {
+        if (list == null)
+        {
+            return 0;
+        }
+        return list.Length;
+    }
+
+    public void Init(string _value)
+    {
+        if (!string.IsNullOrEmpty(_value))
+        {
+            string[] strs = _value.Split(ValueSplit);
+            list = new long[strs.Length];
+            for (int _i = 0; _i < strs.Length; _i++)
+            {
+                if (!long.TryParse(strs[_i], out list[_i]))
+                {
+                    double dValue;
+                    double.TryParse(strs[_i], out dValue);
+                    list[_i] = (long)dValue;
+                }
+            }
+        }
+        else
+        {
+            list = null;
+        }
+    }
+
+    public long GetValue(int _level)
+    {
+        if (list != null)
+        {
+            _level--;
+            if (_level < 0)
+            {
+                _level = 0;
+            }
+            if (_level >= list.Length)
+            {
+                _level = list.Length - 1;
+            }
+            return list[_level];
+        }
+        return 0;
+    }
+
+    public void SetValue(int _level,long value)
+    {
+        if (list != null)
+        {
+            _level--;
+            if (_level < 0)
+            {
+                _level = 0;
+            }
+            if (_level >= list.Length)
+            {
+                _level = list.Length - 1;
+            }
+            list[_level] = value;
+        }
+    }
+
+}

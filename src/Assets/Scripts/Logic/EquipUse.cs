@@ -1,0 +1,35 @@
+using UnityEngine;
+using System;
+
+public class EquipUse : ButtonInterface
+{
+
+	public UISprite Icon;
+	public UILabel NameLabel;
+	public UILabel DescLabel;
+
+	private Action callBack;
+	private ItemInfo inf;
+
+	public void Init (ItemInfo info, Action call)
+	{
+		inf = info;
+		NameLabel.text = info.GetName ();
+		DescLabel.text = info.GetNote ();
+		callBack = call;
+	}
+
+	public override void procTouchUp (GameObject n)
+	{
+		switch (n.name) {
+
+		case "EquipUseBtn":
+			callBack();
+			break;
+		default:
+
+			callBack ();
+			break;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class NewGameTipLabel : MonoBehaviour {
+    public UILabel tipLabel;
+    public GameObject Hand;
+    public GameObject Tip;
+    public void SetLabel(string tip)
+    {
+        tipLabel.SetText(tip);
+        if (tip == string.Empty)
+        {
+            Tip.SetActive(false);
+        }
+    }
+}

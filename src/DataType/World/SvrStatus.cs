@@ -1,0 +1,8 @@
+using System.Web;
+public class SvrStatus
+{
+    public string svrName;
+    public int status;
+
+
+}

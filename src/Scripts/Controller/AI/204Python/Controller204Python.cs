@@ -1,0 +1,132 @@
+using UnityEngine;
+using System.Collections;
+
+public class Controller204Python : ControllerEnemy
+{
+    public override void StateEnter(AnimatorStateInfo stateInfo)
+    {
+        if (stateInfo.IsName(Skill1Anim))
+        {
+            Singleton<GameManager>.Instance.CameraShake(1, 0.5f);
+        }
+        base.StateEnter(stateInfo);
+    }
+
+    public override void InitAttrInfo(int id, int lvl)
+    {
+        AttrInfo = new WBossInfo(id, lvl);
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        StartCoroutine(UpdateHealth());
+    }
+
+    protected override void Update()
+    {
+        base.Update();
+    }
+
+    public override void SetNextAtk()
+    {
+        int random = Random.Range(0, 100);
+        if (random < 50)
+        {
+            ActiveSkillConfig config = AttrInfo.GetASkillConfig(ActiveSkillConfig.ATK1);
+            NextAtkName = ActiveSkillConfig.ATK1;
+            AtkDis = config.Range;
+        }
+        else if (random < 80)
+        {
+            ActiveSkillConfig config = AttrInfo.GetASkillConfig(ActiveSkillConfig.Skill1);
+            NextAtkName = ActiveSkillConfig.Skill1;
+            AtkDis = config.Range;
+        }
+        else
+        {
+            ActiveSkillConfig config = AttrInfo.GetASkillConfig(ActiveSkillConfig.Skill2);
+            NextAtkName = ActiveSkillConfig.Skill2;
+            AtkDis = config.Range;
+        }
+    }
+
+    public override void DoAtk()
+    {
+        if (!isTargetInAtkRange())
+        {
+            ActiveSkillConfig config = AttrInfo.GetASkillConfig(ActiveSkillConfig.Skill1);
+            NextAtkName = ActiveSkillConfig.Skill1;
+            AtkDis = config.Range;
+        }
+        if (!isTargetInAtkRange())
+        {
+            ActiveSkillConfig config = AttrInfo.GetASkillConfig(ActiveSkillConfig.Skill2);
+            NextAtkName = ActiveSkillConfig.Skill2;
+            AtkDis = config.Range;
+        }
+        if (isTargetInAtkRange())
+        {
+            base.DoAtk();
+        }
+    }
+
+    public override void UpdateHealthBar()
+    {
+    }
+
+    IEnumerator UpdateHealth()
+    {
+        yield return new WaitForSeconds(5f);
+        while (!isDie)
+        {
+            Singleton<GameManager>.Instance.Scene.gameScenePanel.UpdateBossHP(AttrInfo.GetHPCurr());
+            if (AttrInfo.GetHPCurr() <= 0)
+            {
+                TriggerAnimator(false);
+            }
+            yield return new WaitForSeconds(1f);
+        }
+    }
+
+    public override void SetTarget()
+    {
+        float disMin = float.MaxValue;
+        foreach (ControllerBase ctrlTemp in Singleton<GameManager>.Instance.GetEnemyList(Group))
+        {
+            float disTemp = Vector2.Distance(ctrlTemp.GetPosition(), GetPosition());
+            if (disTemp < disMin)
+            {
+                TargetCtrl = ctrlTemp;
+                disMin = disTemp;
+            }
+        }
+    }
+
+    public override void DoDie()
+    {
+        base.DoDie();
+        Singleton<GameManager>.Instance.Scene.Win();
+    }
+
+    public void DoBallistic()
+    {
+        if (!isBallistic)
+        {
+            isBallistic = true;
+            AddSpeedPre(0.5f);
+            SwitchPower();
+        }
+    }
+
+    public override void KillHp(int dmg)
+    {
+        if (!(bool)hurtInfo.isPlayerFake)
+            AttrInfo.KillHp(dmg);
+    }
+
+    public override void LookAtPos(Vector2 pos)
+    {
+        
+    }
+}

@@ -1,0 +1,6 @@
+using System.Web;
+public class ASdkLoginData
+{
+    public string code;
+    public string msg;
+}

@@ -1,0 +1,9 @@
+namespace BestHTTP.Decompression.Zlib
+{
+    public enum CompressionStrategy
+    {
+        Default = 0,
+        Filtered = 1,
+        HuffmanOnly = 2,
+    }
+}

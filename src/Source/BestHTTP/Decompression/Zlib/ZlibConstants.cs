@@ -1,0 +1,39 @@
+namespace BestHTTP.Decompression.Zlib
+{
+    public static class ZlibConstants
+    {
+        public const int WindowBitsMax = 15; // 32K LZ77 window
+        public const int WindowBitsDefault = 15;
+
+        public const int Z_OK = 0;
+        public const int Z_STREAM_END = 1;
+        public const int Z_NEED_DICT = 2;
+        public const int Z_STREAM_ERROR = -2;
+        public const int Z_DATA_ERROR = -3;
+        public const int Z_BUF_ERROR = -5;
+
+        public const int WorkingBufferSizeDefault = 16384;
+        public const int WorkingBufferSizeMin = 1024;
+    }
+    
+    /// <summary>
+    /// Describes how streams should be interpreted.
+    /// </summary>
+    internal enum ZlibStreamFlavor
+    {
+        /// <summary>
+        /// Means that the stream should be treated as a Zlib stream, and performs checksum validation.
+        /// </summary>
+        ZLIB = 1950,
+
+        /// <summary>
+        /// Means that the stream should be treated as a DEFLATE stream; no checksum validation occurs.
+        /// </summary>
+        DEFLATE = 1951,
+
+        /// <summary>
+        /// Means that the stream is a GZIP stream.
+        /// </summary>
+        GZIP = 1952
+    }
+}

@@ -1,0 +1,13 @@
+namespace BestHTTP.SignalR
+{
+    public enum ConnectionStates
+    {
+        Initial,
+        Authenticating,
+        Negotiating,
+        Connecting,
+        Connected,
+        Reconnecting,
+        Closed
+    }
+}

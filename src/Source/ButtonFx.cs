@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ButtonFx
+{
+	NO,
+	ALPHA,
+	SCALE
+}

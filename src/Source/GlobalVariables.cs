@@ -1,0 +1,4 @@
+public static class GlobalVariables
+{
+    public const float _realTolerance = 1E-11f;
+}

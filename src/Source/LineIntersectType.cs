@@ -1,0 +1,8 @@
+public enum LineIntersectType
+{
+    None = -1,
+    OnBothExtend,
+    OnFirstLine,
+    OnSecondLine,
+    OnBothLine
+}

@@ -1,0 +1,87 @@
+using UnityEngine;
+
+public class NoviceGuide {
+	
+	public static GameObject NoviceGuideGameObject;
+	private static UINewGamePanel newGamePanel ;
+	public static void Init()
+	{
+		NoviceGuideGameObject =ResourceLoader.CreateCommonObj("NewGamePanel",null);
+		newGamePanel=NoviceGuideGameObject.GetComponent<UINewGamePanel>();
+		NoviceGuideGameObject.SetActive(false);
+	}
+
+	public static void SetRootScale()
+	{
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+        newGamePanel.SetRootScale();
+	}
+	public static void SetHightLight(Transform hightLight,string tip,int hand = -1, bool showMask = true)
+	{
+		NoviceGuideGameObject.SetActive(true);
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+        newGamePanel.SetHightLight(hightLight, tip, hand, showMask);
+	}
+	
+	public static void SetHightLight(Transform hightLight)
+	{
+		NoviceGuideGameObject.SetActive(true);
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+		newGamePanel.SetHightLight(hightLight);
+	}
+
+
+	public static void SetHightLight(GameObject hightLight,string tip,int hand = -1)
+	{
+		NoviceGuideGameObject.SetActive(true);
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+		newGamePanel.SetHightLight(hightLight,tip,hand);
+	}
+	
+	/// <summary>Clears the high light.</summary>
+	public static void ClearHightLight(Transform hightLight)
+	{
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+		newGamePanel.ClearHightLight(hightLight);
+	}
+
+	public static void ClearHightLight()
+	{
+
+        
+        
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+		newGamePanel.ClearHightLight();
+	}
+
+	public static void SetHandMove(Vector3 vec1,Vector3 vec2)
+	{
+		if (newGamePanel == null)
+		{
+			Debug.LogError("NoviceGuidei没有初始化请调用init()");
+		}
+		newGamePanel.SetHandMove(vec1,vec2);
+
+	}
+
+
+
+}

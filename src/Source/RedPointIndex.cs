@@ -1,0 +1,24 @@
+public enum RedPointIndex
+{
+	Player,//角色装备
+	Equip,//装备
+	Exercises,//修炼
+	Skills,//技能
+	FightingSpirit,//斗诀
+	InternalForce,//心法
+	Mercenary,//佣兵酒馆
+	Task,//任务
+	PechargeStore,//充值商店
+	Achievement,//成就
+	Setting,//设置
+	SignReward,//签到领奖
+	Email,//邮件
+	MercenaryShop,//佣兵商店
+	Shop,//商店
+	LuckDraw,//抽卡
+	Battle,//战斗
+	Arena,//竞技场
+	WorldBoss,//世界BOSS
+	Raids,
+    OpenService
+}

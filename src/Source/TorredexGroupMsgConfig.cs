@@ -1,0 +1,6 @@
+public enum TorredexGroupMsgConfig
+{
+    ShieldingGroupMsg,
+    ReceivingGroupMsg,
+    NotifyingGroupMsg
+}

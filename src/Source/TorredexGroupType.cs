@@ -1,0 +1,5 @@
+public enum TorredexGroupType
+{
+    TorredexGroupTypePublic,
+    TorredexGroupTypePrivate
+}

@@ -1,0 +1,9 @@
+public enum TorredexMediaStatus
+{
+    TorredexMessageStatusCreated,
+    TorredexMessageStatusUnread,
+    TorredexMessageStatusRead,
+    TorredexMessageStatusSending,
+    TorredexMessageStatusSent,
+    TorredexMessageStatusSendingFailed
+}

@@ -1,0 +1,9 @@
+public enum TorredexMessageStatus
+{
+    TorredexMessageStatusCreated,
+    TorredexMessageStatusUnread,
+    TorredexMessageStatusRead,
+    TorredexMessageStatusSending,
+    TorredexMessageStatusSent,
+    TorredexMessageStatusSendingFailed
+}
