@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using Spine.Unity;
 using System.Collections.Generic;
-using csProto.InfoPro;
 using BehaviorDesigner.Runtime;
 
 public class ControllerGirl : ControllerPlayer

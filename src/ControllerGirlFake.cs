@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Spine.Unity;
-using csProto.InfoPro;
 using DG.Tweening;
 using BehaviorDesigner.Runtime;
 

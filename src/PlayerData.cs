@@ -609,7 +609,7 @@ public class PlayerData : Singleton<PlayerData>
         List<MercenaryConfig> mercenaryConfig = GameDB.GetMercenaryConfigs();
         for (int i = 0; i < mercenaryConfig.Count; i++)
         {
-            nMercenaryData _data = pd.GetMercenaryById(mercenaryConfig[i]._id);
+            nMercenarData _data = pd.GetMercenaryById(mercenaryConfig[i]._id);
             if (_data == null)
             {
                 MercenarInfo mers = new MercenarInfo(mercenaryConfig[i]._id, 1);

@@ -422,7 +422,7 @@ public class ControllerPlayer : ControllerBase
         var horizontalAxis = ETCInput.GetAxis("Horizontal");
         var verticalAxis = ETCInput.GetAxis("Vertical");
 
-        if (Singleton<GameManager>.Instance.GameType == GameManager.EGameType.Stage) //非历练模式 手动操作
+        if (Singleton<GameManager>.Instance.GameType == GameManager.EGameType.Normal) //非历练模式 手动操作
         {
             if (atkKeyDown || skill1KeyDown || skill2KeyDown || skill3KeyDown | skill4KeyDown || horizontalAxis != 0 ||
                 verticalAxis != 0)

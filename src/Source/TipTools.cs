@@ -100,7 +100,7 @@ public class TipTools
         Transform tmp = WorldMapView.GetBrodcastTransform();
     }
 
-    public static void ShowTip(string txt, float time)
+    public static void ShowTip(string txt, float time = 2f)
     {
         GameObject ct = GameObject.Instantiate(tipPrefab) as GameObject;
         ct.transform.localPosition = Vector3.zero;
@@ -128,7 +128,7 @@ public class TipTools
     }
 
 
-    public static void ShowDailog(string txt, bool modal, Action yes, Action no, Action sure, bool isClose = true)
+    public static void ShowDailog(string txt, bool modal, Action yes, Action no, Action sure = null, bool isClose = true)
     {
         GameObject ct = GameObject.Instantiate(dailogPrefab) as GameObject;
         ct.GetComponent<UIPanel>().sortingOrder = 11001;

@@ -492,7 +492,7 @@ public class RoleData
     /// <summary>
     /// 获取某类装备的列表
     /// </summary>
-    public ItemInfo[] GetEquipByTypes(int ind, bool fashion)
+    public ItemInfo[] GetEquipByTypes(int ind, bool fashion = false)
     {
         return bag.GetEquipByTypes(ind, fashion);
     }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using BehaviorDesigner.Runtime;
 using DG.Tweening;
-using NewProto;
 using UnityEngine;
 using UnityEngine.UI;
 

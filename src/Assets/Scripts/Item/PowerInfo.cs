@@ -157,7 +157,7 @@ public class PowerInfo : BaseInfo
         }
     }
 
-    public bool UsePower(int i)
+    public bool UsePower(int i = 1)
     {
         if (GetPower() >= i)
         {

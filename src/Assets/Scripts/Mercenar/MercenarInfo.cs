@@ -4,6 +4,9 @@ using UnityEngine;
 
 public class MercenarInfo : BaseInfo
 {
+    // 试用奖励的雇佣兵，还不能使用(等待开启)
+    public enum MercenarState { UNuseableTryReward = WAITOPEN }
+
     private MercenarMode mMode;
 
     private bool isNew;
@@ -23,7 +26,7 @@ public class MercenarInfo : BaseInfo
         gv = _id;
     }
 
-    public MercenarInfo(int _id, int _lv, int st)
+    public MercenarInfo(int _id, int _lv, int st = CLOSE)
     {
         gv = _id;
         lv = _lv;

@@ -76,7 +76,7 @@ public class BaseProperty
         block = mc.BlockChance;
     }
 
-    public BaseProperty(BaseProperty bp, bool b)
+    public BaseProperty(BaseProperty bp, bool b = false)
     {
         hp = bp.GetHp(false);
         mp = bp.GetMp(false);
@@ -379,7 +379,7 @@ public class BaseProperty
     {
         return 0.1f * (GetLight() / (GetLight() + 100f));
     }
-    public int GetHp(bool isUI)
+    public int GetHp(bool isUI = false)
     {
         if (isUI)
         {
@@ -391,7 +391,7 @@ public class BaseProperty
         }
     }
 
-    public int GetMp(bool isUI)
+    public int GetMp(bool isUI = false)
     {
         if (isUI)
         {
@@ -402,7 +402,7 @@ public class BaseProperty
             return (int)(mp * (1 + scale));
         }
     }
-    public int GetAtk(bool isUI)
+    public int GetAtk(bool isUI = false)
     {
         if (isUI)
         {
@@ -414,7 +414,7 @@ public class BaseProperty
         }
     }
 
-    public int GetDef(bool isUI)
+    public int GetDef(bool isUI = false)
     {
         if (isUI)
         {
@@ -451,7 +451,7 @@ public class BaseProperty
         return vertigo * (1 + scale);
     }
 
-    public float GetVertigoTime(bool isUI)
+    public float GetVertigoTime(bool isUI = false)
     {
         if (isUI)
         {
@@ -469,7 +469,7 @@ public class BaseProperty
         return block * (1 + scale);
     }
 
-    public float GetSpeed(bool isUI)
+    public float GetSpeed(bool isUI = false)
     {
         if (isUI)
         {

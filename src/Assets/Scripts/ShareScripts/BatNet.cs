@@ -449,7 +449,7 @@ public class BatNet : Singleton<BatNet>
     /// 获取Boss雷达
     /// </summary>
     /// <param name="score"></param>
-    public void GetBossScore(Action<ResponsePackage> score, bool showLoading)
+    public void GetBossScore(Action<ResponsePackage> score, bool showLoading = false)
     {
         Singleton<HttpConnection>.Instance.Request("bossScore", score, showLoading, worldBossArg[0], worldBossArg[1], worldBossArg[2], 0);
     }

@@ -36,9 +36,9 @@ public class UIWorldBossPanel : ButtonInterface
     void Start()
     {
         readyExit = false;
-        if (Singleton<PlayerData>.Instance.NeedGuide(GuideData.GuideIndex.WorldBOSS))
+        if (Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.WorldBOSS))
         {
-            Singleton<PlayerData>.Instance.CloseGuide(GuideData.GuideIndex.WorldBOSS);
+            Singleton<PlayerData>.Instance.CloseGuide(GuideIndex.WorldBOSS);
         }
         AudioTools.instance.GetAudioManager().PlaySE("WorldBOSS", 0);
         InfoPanel.SetActive(true);

@@ -113,7 +113,7 @@ public class UIForgePanel : ButtonInterface
 
     void ChangeEquipment(int index)
     {
-        ItemInfo[] items = Singleton<PlayerData>.Instance.selfData.GetEquipByTypes((int)ItemType.Equipment, Singleton<PlayerData>.Instance.selfData.UseFashion());
+        ItemInfo[] items = Singleton<PlayerData>.Instance.selfData.GetEquipByTypes(index, Singleton<PlayerData>.Instance.selfData.UseFashion());
         List<ItemInfo> infos = new List<ItemInfo>();
         foreach (var item in items)
         {

@@ -494,7 +494,7 @@ public class SceneManager : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <param name="count"></param>
-    protected void GenerateEnemyAtkEffect(string name, int count)
+    protected void GenerateEnemyAtkEffect(string name, int count = 1)
     {
         if (name == "8Tiger army" || name == "22Elf arrow")
         {
@@ -700,7 +700,7 @@ public class SceneManager : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <param name="count"></param>
-    public void GenerateAtkEffect(string name, int count)
+    public void GenerateAtkEffect(string name, int count = 1)
     {
         GameObject obj = LoadResource.GetResource<GameObject>("SpineRes/Prefabs/Effect/" + name);
         if(obj == null)

@@ -63,7 +63,7 @@ public class ControllerBase : MonoBehaviour, IStateChange
     public enum EGroup
     {
         Self,
-        Enemy
+        Enemy, Me = Self, Red = Self, E1 = Self
     }
 
 

@@ -30,7 +30,7 @@ public class ItemInfo : BaseInfo
     }
 
 
-    public ItemInfo(int _id, int _num, bool newIt)
+    public ItemInfo(int _id, int _num, bool newIt = false)
     {
         gv = _id;
         num = _num;

@@ -175,7 +175,7 @@ public class SceneManagerTutorial : SceneManager
         isGenerating = true;
         for (int i = 1; i <= bmc.EnemyIDValue.ListCount(); i++ )
         {
-            MonsterConfig mc = GameDB.GetMonsterConfig(bmc.EnemyIDValue.GetValue(i));
+            MonsterConfig mc = GameDB.GetMonsterConfig((int)bmc.EnemyIDValue.GetValue(i));
             for (int j = 0; j < bmc.EnemyNumbValue.GetValue(i); j++)
             {
                 bool isBoss = false;

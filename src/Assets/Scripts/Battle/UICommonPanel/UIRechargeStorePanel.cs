@@ -10,7 +10,7 @@ public class UIRechargeStorePanel : ButtonInterface
     System.Action backAction;
     bool isDel;
     List<PayConfig> pays;
-    public void Init(System.Action back, bool isDel = false)
+    public void Init(System.Action back = null, bool isDel = false)
     {
         TitleGameObject.SetActive(!Singleton<PlayerData>.Instance.GetFrlist());
         backAction = back;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ixlarel.Net;
 using System;
 using System.Collections;
 using System.Collections.Generic;

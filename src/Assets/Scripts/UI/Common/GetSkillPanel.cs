@@ -9,7 +9,7 @@ public class GetSkillPanel : ButtonInterface
 
     private Action back;
 
-    public void Init(SkillInfo info, Action back)
+    public void Init(SkillInfo info, Action back = null)
     {
         info.SetWaitOpen();
         this.back = back;

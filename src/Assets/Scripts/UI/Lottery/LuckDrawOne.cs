@@ -47,7 +47,7 @@ public class LuckDrawOne : ButtonInterface
         AudioTools.instance.GetAudioManager().PlaySE("OpenChest");
         GoldBox.state.ClearTracks();
         GoldBox.gameObject.SetActive(true);
-        GoldBox.SetEnd(BoxEnd, 0, targetName + "2", false);
+        SkeletonAnimationController.SetEnd(GoldBox, BoxEnd, 0, targetName + "2", false);
         EquipItem.Init(item);
     }
 

@@ -1,0 +1,44 @@
+// Stand-in for EasyTouch Controls' ETCJoystick: an on-screen stick whose position the host sets, as a player moves it.
+using UnityEngine;
+
+public class ETCJoystick : MonoBehaviour
+{
+    public bool activated = true;
+    public string horizontalAxisName = "Horizontal";
+    public string verticalAxisName = "Vertical";
+
+    private Vector2 axis;
+
+    // The stick's position, each axis in -1..1; nothing while the stick is switched off.
+    public Vector2 AxisValue
+    {
+        get { return activated ? axis : Vector2.zero; }
+    }
+
+    // The player moves the stick (the host calls this); the length is kept to 1 at most.
+    public void SetAxis(Vector2 value)
+    {
+        if (!activated)
+        {
+            return;
+        }
+        axis = value.magnitude > 1f ? value.normalized : value;
+    }
+
+    // The player lets go of the stick.
+    public void ReleaseAxis()
+    {
+        axis = Vector2.zero;
+    }
+
+    void OnEnable()
+    {
+        ETCInput.Register(this);
+    }
+
+    void OnDisable()
+    {
+        ETCInput.Unregister(this);
+        axis = Vector2.zero;
+    }
+}

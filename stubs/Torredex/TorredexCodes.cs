@@ -1,0 +1,89 @@
+// Stand-in for the Torredex chat SDK: its status codes, event codes and chat target kinds.
+namespace torredex
+{
+    public enum TorredexStatusCode
+    {
+        Success = 0,
+        Failed,
+        NotLogin,
+        NotInRoom,
+        NotInGroup,
+        NoMedia
+    }
+
+    public enum TorredexChatTargetType
+    {
+        User,
+        Room,
+        Group
+    }
+
+    public enum TorredexEventCode
+    {
+        Login,
+        Logout,
+        GetProfile,
+        GetUserInfo,
+        ModifyUserInfo,
+        GetFriendList,
+        GetBlockedList,
+        SearchUserList,
+        AddFriend,
+        AddBlocked,
+        RemoveFriend,
+        RemoveBlocked,
+        GetRoomList,
+        EnterRoom,
+        LeaveRoom,
+        GetUserList,
+        GetHistoryMessageList,
+        SearchGroup,
+        CreateGroup,
+        JoinGroup,
+        LeaveGroup,
+        DismissGroup,
+        KickoutUser,
+        ChangeGroupOwner,
+        UserJoinGroup,
+        UserLeaveGroup,
+        UserDismissGroup,
+        UserKickedFromGroup,
+        GetGroupList,
+        ModifyGroupInfo,
+        GetGroupInfo,
+        GetGroupUserList,
+        ReceiveNotify,
+        GetOfflineMessageList,
+        SendMessage,
+        ReceiveMessage,
+        DownloadMessage,
+        StartTalk,
+        StopTalk,
+        DownloadMedia,
+        PlayStart,
+        RealPlayStart,
+        Playing,
+        PlayStop,
+        Report,
+        DecodeFinished,
+        SendNotify,
+        Reconnecting,
+        SetGroupMsgConfig,
+        GetGroupMsgConfig,
+        GetOfflineMessages,
+        StartAPNS,
+        StopAPNS,
+        UpdateUnreadMessageCount,
+        GetLocalRoomList,
+        GetRoomDetail,
+        GetRoomStatus,
+        GetRoomRealtimeSupport,
+        GetUnreadNotifyCount,
+        GetNotifyList,
+        GetLastMessage,
+        GetSessionList,
+        GetUnreadMessageCount,
+        GetTotalUnreadMessageCount,
+        GetTotalUnreadMessageCountOfTypes
+    }
+}
