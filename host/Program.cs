@@ -127,6 +127,17 @@ public static class Program
                     button.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 }
                 break;
+            case "drag":
+                // drag PATH X Y — push a held control (the joystick) by (X, Y); a later click on it lets go.
+                string[] pathAndMove = (arg ?? "").Split(' ');
+                GameObject dragged = Find(pathAndMove[0]);
+                if (dragged != null && pathAndMove.Length == 3)
+                {
+                    Vector2 move = new Vector2(float.Parse(pathAndMove[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(pathAndMove[2], System.Globalization.CultureInfo.InvariantCulture));
+                    dragged.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                    dragged.SendMessage("OnDrag", move, SendMessageOptions.DontRequireReceiver);
+                }
+                break;
             case "type":
                 string[] pathAndText = (arg ?? "").Split(new[] { ' ' }, 2);
                 UIInput input = Find(pathAndText[0])?.GetComponent<UIInput>();

@@ -1,11 +1,14 @@
 // Stand-in for EasyTouch Controls' ETCButton: an on-screen button the host presses and releases, as a player does.
 using UnityEngine;
+using UnityEngine.Events;
 
 public class ETCButton : MonoBehaviour
 {
     public bool activated = true;
     public Sprite normalSprite;
     public Sprite pressedSprite;
+    // Called when the button is pressed down (set up in a view, as in the editor).
+    public UnityEvent onDown = new UnityEvent();
 
     private bool pressed;
     private bool up;
@@ -33,6 +36,7 @@ public class ETCButton : MonoBehaviour
         pressed = true;
         heldAFrame = false;
         releaseLater = false;
+        onDown.Invoke();
     }
 
     // The player lifts the finger; a press is seen by at least one frame before it ends.

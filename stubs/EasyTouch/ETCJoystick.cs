@@ -31,6 +31,20 @@ public class ETCJoystick : MonoBehaviour
         axis = Vector2.zero;
     }
 
+    // The host's drag moves the stick by its (x, y); the release of a press lets it go.
+    void OnDrag(Vector2 delta)
+    {
+        SetAxis(delta);
+    }
+
+    void OnPress(bool isDown)
+    {
+        if (!isDown)
+        {
+            ReleaseAxis();
+        }
+    }
+
     void OnEnable()
     {
         ETCInput.Register(this);

@@ -1,6 +1,7 @@
 // Stand-in for spine-unity (the Spine components for Unity): only the members the game calls; the components are in the global namespace (the game names them with and without `using Spine.Unity`).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Spine;
 using UnityEngine;
 
@@ -57,10 +58,34 @@ public class SkeletonAnimation : SkeletonRenderer
     }
 }
 
-// A skeleton posed by the object's Animator (the engine's Animator holds its values only).
+// A skeleton posed by the object's Animator: the animation of the Animator's state shows the attachments that the
+// art keys for it (the Spine art is missing, so a view lists those keys: in the animation named, or in every one
+// when none is named, the slot shows the attachment from one normalized time to another).
 [RequireComponent(typeof(Animator))]
 public class SkeletonAnimator : SkeletonRenderer
 {
+    [Serializable]
+    public class AttachmentKey
+    {
+        public string animation;
+        public string slot;
+        public string attachment;
+        public float start;
+        public float end = float.MaxValue;
+    }
+
+    public List<AttachmentKey> attachmentKeys = new List<AttachmentKey>();
+
+    void LateUpdate()
+    {
+        AnimatorStateInfo info = GetComponent<Animator>().GetCurrentAnimatorStateInfo(0);
+        foreach (IGrouping<string, AttachmentKey> slot in attachmentKeys.GroupBy(k => k.slot))
+        {
+            AttachmentKey shown = slot.FirstOrDefault(k => (string.IsNullOrEmpty(k.animation) || info.IsName(k.animation))
+                && info.normalizedTime >= k.start && info.normalizedTime < k.end);
+            skeleton.SetAttachment(slot.Key, shown != null ? shown.attachment : null);
+        }
+    }
 }
 
 // Follows the bounding-box attachment shown in one slot of the skeleton: the collider made for that attachment is
@@ -111,9 +136,10 @@ public class BoundingBoxFollower : MonoBehaviour
         }
         if (box == null)
         {
+            // The collider for the attachment's box: a box collider that the view put on this object, or a new one.
             box = new BoundingBoxAttachment();
             attachmentNameTable[box] = shown;
-            colliderTable[box] = gameObject.AddComponent<Collider2D>();
+            colliderTable[box] = GetComponent<BoxCollider2D>() ?? gameObject.AddComponent<BoxCollider2D>();
         }
         CurrentCollider = colliderTable[box];
         CurrentCollider.enabled = true;

@@ -128,6 +128,7 @@ namespace UnityEngine
             for (fixedTime += Time.deltaTime; fixedTime >= Time.fixedDeltaTime && Time.timeScale > 0; fixedTime -= Time.fixedDeltaTime)
             {
                 Each(live, "FixedUpdate");
+                Physics2DTriggers.Step();
             }
             Each(live, "Update");
             foreach (MonoBehaviour mb in AllObjects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
@@ -140,6 +141,10 @@ namespace UnityEngine
                         c.Tick(false);
                     }
                 }
+            }
+            foreach (Animator animator in AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Animator>()).Where(a => a.enabled).ToList())
+            {
+                animator.Step();
             }
             Each(Live(), "LateUpdate");
             foreach (MonoBehaviour mb in Live())

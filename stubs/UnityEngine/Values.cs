@@ -275,17 +275,42 @@ namespace UnityEngine
         }
     }
 
-    // Holds the parameters and the current state. Play and SetTrigger move to the state of that name at the start of
-    // the next frame (as the engine moves at its next animation update), calling the state behaviours' exit and enter.
-    // With no animation controller asset, every state lasts stateLength seconds and nothing moves on by itself.
+    // Holds the parameters and the current state. Play and SetTrigger move to the state of that name at the animator's
+    // next update (after the frame's Update), calling the state behaviours' exit and enter. Every state lasts
+    // stateLength seconds. The animator controller asset's part is set in a view: the transitions (a state moves on
+    // when its parameter has the value, and when it has played exitTime of its length) and the functions its clips
+    // call (sent to the object at a time of a state). Enabled again, the animator starts over at its first state.
     public class Animator : Behaviour
     {
+        [Serializable]
+        public class Transition
+        {
+            public string from = "";
+            public string to;
+            public string parameter;
+            public float value;
+            public float exitTime;
+        }
+
+        [Serializable]
+        public class ClipEvent
+        {
+            public string state;
+            public float time;
+            public string function;
+        }
+
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         readonly List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
         [NonSerialized] string pendingState;
         [NonSerialized] float stateTime;
         [NonSerialized] float lastTime;
+        [NonSerialized] string firstState;
+        [NonSerialized] int lastFrame = -2;
+        [NonSerialized] float eventTime;
         float speedValue = 1f;
+        public List<Transition> transitions = new List<Transition>();
+        public List<ClipEvent> events = new List<ClipEvent>();
 
         // The current state's name (without its layer); a view may set the state the animator starts in.
         public string state = "";
@@ -331,23 +356,12 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime = 0f)
         {
-            bool queued = pendingState != null;
             pendingState = ShortName(stateName);
-            if (!queued)
-            {
-                EngineLoop.Post(EnterPending);
-            }
         }
 
-        void EnterPending()
+        void Enter(string next, bool exitOld)
         {
-            string next = pendingState;
-            pendingState = null;
-            if (next == null || this == null)
-            {
-                return;
-            }
-            if (state != "")
+            if (exitOld && state != "")
             {
                 AnimatorStateInfo old = Info();
                 foreach (StateMachineBehaviour b in behaviours.ToList())
@@ -358,10 +372,58 @@ namespace UnityEngine
             state = next;
             Advance();
             stateTime = 0f;
+            eventTime = -1f;
             AnimatorStateInfo info = Info();
             foreach (StateMachineBehaviour b in behaviours.ToList())
             {
                 b.OnStateEnter(this, info, 0);
+            }
+        }
+
+        bool Holds(Transition t, float normalizedTime)
+        {
+            if (t.from != "" && t.from != state || t.exitTime > 0f && normalizedTime < t.exitTime)
+            {
+                return false;
+            }
+            if (string.IsNullOrEmpty(t.parameter))
+            {
+                return t.exitTime > 0f;
+            }
+            object v = parameters.TryGetValue(t.parameter, out object found) ? found : null;
+            float have = v is bool b ? (b ? 1f : 0f) : v is int i ? i : v is float f ? f : 0f;
+            return have == t.value;
+        }
+
+        // The animator's update, once a frame for an active animator (the engine calls it after Update).
+        internal void Step()
+        {
+            bool enabledAgain = lastFrame != Time.frameCount - 1;
+            lastFrame = Time.frameCount;
+            if (firstState == null)
+            {
+                firstState = state;
+            }
+            if (enabledAgain && firstState != "")
+            {
+                Enter(firstState, false);
+            }
+            if (pendingState != null)
+            {
+                string next = pendingState;
+                pendingState = null;
+                Enter(next, true);
+            }
+            float now = Info().normalizedTime;
+            foreach (ClipEvent e in events.Where(e => e.state == state && e.time > eventTime && e.time <= now).ToList())
+            {
+                gameObject.SendMessage(e.function, SendMessageOptions.DontRequireReceiver);
+            }
+            eventTime = now;
+            Transition taken = transitions.FirstOrDefault(t => Holds(t, now));
+            if (taken != null)
+            {
+                Enter(taken.to, true);
             }
         }
 
@@ -572,14 +634,14 @@ namespace UnityEngine
     {
         static string id;
 
-        // A stable id for this machine: a hash of its name.
+        // A stable id for this device: a hash of the machine's name and the game's data folder (one device a folder).
         public static string deviceUniqueIdentifier
         {
             get
             {
                 if (id == null)
                 {
-                    byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName));
+                    byte[] hash = SHA1.HashData(Encoding.UTF8.GetBytes(Environment.MachineName + Application.persistentDataPath));
                     id = Convert.ToHexString(hash).ToLowerInvariant();
                 }
                 return id;
@@ -631,10 +693,19 @@ namespace UnityEngine
     {
         public delegate void UnityAction();
 
+        // A call set up in the editor (in a view here): a method of a component, by name.
+        [Serializable]
+        public class PersistentCall
+        {
+            public Object target;
+            public string methodName;
+        }
+
         [Serializable]
         public class UnityEvent
         {
             readonly List<UnityAction> listeners = new List<UnityAction>();
+            public List<PersistentCall> calls = new List<PersistentCall>();
 
             public void AddListener(UnityAction call)
             {
@@ -648,6 +719,10 @@ namespace UnityEngine
 
             public void Invoke()
             {
+                foreach (PersistentCall call in calls)
+                {
+                    (call.target as MonoBehaviour)?.Call(call.methodName);
+                }
                 foreach (UnityAction call in listeners.ToList())
                 {
                     call?.Invoke();

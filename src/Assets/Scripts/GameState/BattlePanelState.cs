@@ -20,7 +20,7 @@ public class BattlePanelState : FSMState
                 ui = gameObject.GetComponent<UIBattlePanel>();
                 // 关卡面板显示地图后会把 LvlID 清零，不为零说明刚从这一关回来
                 LevelInfo last = Singleton<PlayerData>.Instance.GetlevelById(Singleton<GameManager>.Instance.LvlID);
-                if (last != null && last.GetLevelType() != LevelType.TEAM)
+                if (last != null && (last.IsNormalLevel() || last.IsHardLevel()) && last.GetMapID() > 0)
                 {
                     ui.Init2(ProcBack);
                 }

@@ -169,6 +169,7 @@ public class UIStart : ButtonInterface
     {
         Singleton<PlayerData>.Instance.pids = pd.pid;
         Singleton<PlayerData>.Instance.Init(pd);
+        Singleton<BatNet>.Instance.BindEquipment();
         Singleton<BatNet>.Instance.SynServerTime(() =>
         {
             Singleton<BatNet>.Instance.OnWorldMap();
