@@ -435,10 +435,19 @@ namespace UnityEngine
             return new AsyncOperation();
         }
 
+        // Tells every object that the game ends (OnApplicationQuit), then the host stops.
         public static void Quit()
         {
-            quitting?.Invoke();
+            if (Quitting)
+            {
+                return;
+            }
             Quitting = true;
+            quitting?.Invoke();
+            foreach (GameObject g in EngineLoop.AllObjects().ToList())
+            {
+                g.SendMessage("OnApplicationQuit", null, SendMessageOptions.DontRequireReceiver);
+            }
         }
 
         // Set once the game asked to quit: the host stops.

@@ -194,6 +194,11 @@ public class WorldMapView : ButtonInterface
 
     void Update()
     {
+        // 被踢回开始界面时（维护、在其他设备登录）玩家数据已清空，场景还在切换中
+        if (Singleton<PlayerData>.Instance.selfData == null)
+        {
+            return;
+        }
         RefreshLabels();
     }
 
