@@ -16,6 +16,8 @@ public static class Program
     {
         ["Start"] = new[] { Camera(), ("UI Root", "Scene/Start", null) },
         ["WorldMap"] = new[] { Camera(), ("WorldMapFSM", null, new[] { typeof(WorldMapFSM) }) },
+        ["GameSceneTutorial"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameSceneTutorial", "Scene/GameSceneTutorial", (Type[])null) },
+        ["GameScene2D"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameScene2D", "Scene/GameScene2D", (Type[])null) },
     };
 
     static (string, string, Type[]) Camera()
@@ -80,7 +82,7 @@ public static class Program
             Step();
             if (commands.TryTake(out string line) && !Run(line.Trim()))
             {
-                break;
+                Application.Quit();
             }
         }
         return 0;
