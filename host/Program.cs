@@ -131,7 +131,19 @@ public static class Program
                 break;
             case "drag":
                 // drag PATH X Y — push a held control (the joystick) by (X, Y); a later click on it lets go.
+                // drag PATH TARGET — drag an item (UIDragDropItem) and drop it on TARGET (the last word; PATH may hold spaces).
                 string[] pathAndMove = (arg ?? "").Split(' ');
+                if (!(pathAndMove.Length == 3 && float.TryParse(pathAndMove[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out _)))
+                {
+                    int cut = (arg ?? "").LastIndexOf(' ');
+                    UIDragDropItem item = cut > 0 ? Find(arg.Substring(0, cut))?.GetComponent<UIDragDropItem>() : null;
+                    GameObject surface = cut > 0 ? Find(arg.Substring(cut + 1)) : null;
+                    if (item != null && surface != null)
+                    {
+                        item.DropOn(surface);
+                    }
+                    break;
+                }
                 GameObject dragged = Find(pathAndMove[0]);
                 if (dragged != null && pathAndMove.Length == 3)
                 {
@@ -164,6 +176,13 @@ public static class Program
         {
             string[] parts = path.Split(new[] { '/' }, 2);
             found = EngineLoop.Roots.Where(r => r.name == parts[0]).Select(r => r.transform.Find(parts[1])).Where(t => t != null).Select(t => t.gameObject).ToArray();
+        }
+        else if (path.EndsWith("]") && path.Contains("["))
+        {
+            // NAME[N]: the N-th (from 0) of the active objects so named, as listed by show (e.g. one item of a list)
+            string name = path.Substring(0, path.LastIndexOf('['));
+            int n = int.Parse(path.Substring(name.Length + 1, path.Length - name.Length - 2));
+            found = EngineLoop.AllObjects().Where(g => g.name == name && g.activeInHierarchy).Skip(n).Take(1).ToArray();
         }
         else
         {
@@ -198,6 +217,11 @@ public static class Program
         if (sprite != null && !string.IsNullOrEmpty(sprite.spriteName))
         {
             line.Append(" <").Append(sprite.spriteName).Append('>');
+        }
+        if (sprite != null && sprite.GetComponent<GreyUIController.GreyMark>()?.isGray == true)
+        {
+            // greyed out (GreyUIController): shown as unavailable
+            line.Append(" (grey)");
         }
         Console.WriteLine(line);
         foreach (Transform child in g.transform)

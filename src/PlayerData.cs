@@ -1251,6 +1251,7 @@ public class PlayerData : Singleton<PlayerData>
     public void RemoveMail(MailRaw mr)
     {
         email.Remove(mr);
+        BatNet.Instance.SavePlayerData();
     }
 
     public List<int> GetBattleUsedSkillList()

@@ -210,7 +210,7 @@ public class ItemBag
 			if (equipChipById.GetNum() >= itemInfo.GetComposeNeedChipsCount())
 			{
 				this.UseEquipChip(equipChipById, itemInfo.GetComposeNeedChipsCount());
-				this.AddItem(itemInfo, false, false);
+				this.AddItem(itemInfo, true, false);
 				return itemInfo;
 			}
 		}

@@ -41,10 +41,17 @@ public class BaseTips : MonoBehaviour
         {
             scrolling = false;
             Destroy(gameObject);
-            if (scrollEnd != null)
-            {
-                scrollEnd();
-            }
+        }
+    }
+
+    // 滚完或随地图一起销毁时，告知走马灯已结束
+    void OnDestroy()
+    {
+        if (scrollEnd != null)
+        {
+            Action end = scrollEnd;
+            scrollEnd = null;
+            end();
         }
     }
 }

@@ -7,6 +7,7 @@ public class NativeProxy
     public virtual void Purchase(string byWhat, string money, int index)
     {
         Debug.Log("NativeProxy: no payment SDK, purchase " + byWhat + " (" + money + ", " + index + ") is not paid");
+        TipTools.ShowTip("支付未完成", 2f);
     }
 
     /// <summary> 上报玩家等级到平台排行 </summary>

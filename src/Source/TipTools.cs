@@ -98,6 +98,7 @@ public class TipTools
     private static void ScrollTipEnd()
     {
         Transform tmp = WorldMapView.GetBrodcastTransform();
+        scrollTipIsActive = false;
     }
 
     public static void ShowTip(string txt, float time = 2f)

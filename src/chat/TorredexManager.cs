@@ -1,11 +1,11 @@
-// 聊天管理：用 Torredex 聊天 SDK 以玩家的 uid 和昵称登录，进入世界聊天室，发送聊天，把收到的聊天交给 UIChatPanel，并保存本次登录的聊天记录。
+// 聊天管理：用 Torredex 聊天 SDK 以玩家的 uid 和昵称登录，进入玩家所在服务器的聊天室（服务器列表的 chatRoomId），发送聊天，把收到的聊天交给 UIChatPanel，并保存本次登录的聊天记录。
 using System;
 using System.Collections.Generic;
 using torredex;
 
 public class TorredexManager : Singleton<TorredexManager>
 {
-    /**世界聊天室*/
+    /**服务器没有给聊天室 id 时用的世界聊天室*/
     public const string WorldRoomId = "world";
 
     public TorredexAPI api;
@@ -17,6 +17,8 @@ public class TorredexManager : Singleton<TorredexManager>
     private List<string[]> oldMessageList = new List<string[]>();
     /**已发出、等待 SDK 回复的发送回调，按发送顺序*/
     private Queue<Action<bool>> sendBacks = new Queue<Action<bool>>();
+    /**已进入的聊天室*/
+    private string roomId;
 
     public TorredexManager()
     {
@@ -25,7 +27,18 @@ public class TorredexManager : Singleton<TorredexManager>
         api.AddListener(listener);
     }
 
-    /**以当前玩家登录并进入世界聊天室（还没登录或换了账号时）*/
+    /**玩家所在服务器的聊天室*/
+    private string GetRoomId()
+    {
+        ServerListData server = Singleton<PlayerData>.Instance.serverData;
+        if (server == null || string.IsNullOrEmpty(server.chatRoomId))
+        {
+            return WorldRoomId;
+        }
+        return server.chatRoomId;
+    }
+
+    /**以当前玩家登录并进入所在服务器的聊天室（还没登录、换了账号或换了服务器时）*/
     private void JoinWorldRoom()
     {
         string uid = Singleton<PlayerData>.Instance.uid;
@@ -36,16 +49,26 @@ public class TorredexManager : Singleton<TorredexManager>
         if (api.CurrentUser == null || api.CurrentUser.userId != uid)
         {
             api.Login(uid, Singleton<PlayerData>.Instance.GetNickName());
-            api.EnterRoom(WorldRoomId);
+            roomId = null;
+        }
+        string room = GetRoomId();
+        if (roomId != room)
+        {
+            if (roomId != null)
+            {
+                api.LeaveRoom(roomId);
+            }
+            roomId = room;
+            api.EnterRoom(roomId);
         }
     }
 
-    /**发送一条聊天到世界聊天室，callback 在下一帧告知是否发送成功*/
+    /**发送一条聊天到所在服务器的聊天室，callback 在下一帧告知是否发送成功*/
     public void TorredexSendMessage(string text, Action<bool> callback)
     {
         JoinWorldRoom();
         sendBacks.Enqueue(callback);
-        api.SendTextMessage(new TorredexChatTarget(TorredexChatTargetType.Room, WorldRoomId), text);
+        api.SendTextMessage(new TorredexChatTarget(TorredexChatTargetType.Room, roomId), text);
     }
 
     /**SDK 回复发送结果*/
@@ -84,10 +107,14 @@ public class TorredexManager : Singleton<TorredexManager>
         return oldMessageList;
     }
 
-    /**离开世界聊天室并登出*/
+    /**离开聊天室并登出*/
     public void QuitRoom()
     {
-        api.LeaveRoom(WorldRoomId);
+        if (roomId != null)
+        {
+            api.LeaveRoom(roomId);
+            roomId = null;
+        }
         api.Logout();
     }
 }

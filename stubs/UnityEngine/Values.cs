@@ -309,8 +309,41 @@ namespace UnityEngine
         [NonSerialized] int lastFrame = -2;
         [NonSerialized] float eventTime;
         float speedValue = 1f;
+        // The controller asset: a JSON file under Resources ({"state", "stateLength", "transitions", "events"}) that views share.
+        public string controller;
         public List<Transition> transitions = new List<Transition>();
         public List<ClipEvent> events = new List<ClipEvent>();
+
+        class ControllerAsset
+        {
+            public string state = "";
+            public float stateLength;
+            public List<Transition> transitions = new List<Transition>();
+            public List<ClipEvent> events = new List<ClipEvent>();
+        }
+
+        static readonly Dictionary<string, ControllerAsset> assets = new Dictionary<string, ControllerAsset>();
+
+        void LoadController()
+        {
+            if (!assets.TryGetValue(controller, out ControllerAsset asset))
+            {
+                TextAsset text = Resources.Load<TextAsset>(controller);
+                asset = text == null ? new ControllerAsset() : System.Text.Json.JsonSerializer.Deserialize<ControllerAsset>(text.text,
+                    new System.Text.Json.JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = System.Text.Json.JsonCommentHandling.Skip });
+                assets[controller] = asset;
+            }
+            if (state == "")
+            {
+                state = asset.state;
+            }
+            if (asset.stateLength > 0f)
+            {
+                stateLength = asset.stateLength;
+            }
+            transitions.AddRange(asset.transitions);
+            events.AddRange(asset.events);
+        }
 
         // The current state's name (without its layer); a view may set the state the animator starts in.
         public string state = "";
@@ -402,6 +435,10 @@ namespace UnityEngine
             lastFrame = Time.frameCount;
             if (firstState == null)
             {
+                if (!string.IsNullOrEmpty(controller))
+                {
+                    LoadController();
+                }
                 firstState = state;
             }
             if (enabledAgain && firstState != "")

@@ -240,8 +240,9 @@ public class LuckDrawInfo
 	{
 		daimondStartTime = GameTimer.getTime ();
 		freeDaimondDrawTime = 0;
+		ItemInfo item = DrawOne (false);
         Singleton<BatNet>.Instance.SaveAllItem();
-		return DrawOne (false);
+		return item;
 	}
 	
 	public ItemInfo FreeGoldDraw ()
@@ -251,8 +252,9 @@ public class LuckDrawInfo
 			goldStartTime = GameTimer.getTime ();
 			freeGoldDrawTime = 0;
 		}
+		ItemInfo item = DrawOne (true);
         Singleton<BatNet>.Instance.SaveAllItem();
-		return DrawOne (true);
+		return item;
 	}
 	
 	public ItemInfo DrawOne (bool isGold)

@@ -18,6 +18,8 @@ public class UIGameAchievement : ButtonInterface
         if (Singleton<PlayerData>.Instance.NeedGuide(GuideIndex.AchievementBtn))
         {
             Singleton<PlayerData>.Instance.CloseGuide(GuideIndex.AchievementBtn);
+        }
+        {
             int index = 1;
             for (int i = 0; i < Singleton<PlayerData>.Instance.GetAllAchieve().Count; i++)
             {

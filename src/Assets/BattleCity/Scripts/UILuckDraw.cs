@@ -79,6 +79,7 @@ public class UILuckDraw : ButtonInterface
                     Singleton<PlayerData>.Instance.UseGold(GameConfig.GOLD_ONEDRAW_PRICE);
 
                     ShowLuckBox(true, false, null, Singleton<PlayerData>.Instance.GetLuckDraw().DrawOne(true));
+                    Singleton<BatNet>.Instance.SaveAllItem();
                 }
                 else
                 {
@@ -110,6 +111,7 @@ public class UILuckDraw : ButtonInterface
                     Singleton<PlayerData>.Instance.UseDaimond(GameConfig.GetDaimond(GameConfig.DAIMOND_ONEDRAW_PRICE));
 
                     ShowLuckBox(false, false, null, Singleton<PlayerData>.Instance.GetLuckDraw().DrawOne(false));
+                    Singleton<BatNet>.Instance.SaveAllItem();
                 }
                 else
                 {

@@ -98,7 +98,7 @@ public class UIEmailPanel : ButtonInterface
 				if(int.TryParse(ids[i],out result))
 				{
 					ItemInfo	item = new ItemInfo(int.Parse(ids[i]),int.Parse(counts[i]),true);
-					items.Add(Singleton<PlayerData>.Instance.GetBag().AddItem(item,false,false));
+					items.Add(Singleton<PlayerData>.Instance.GetBag().AddItem(item,true,false));
 				}
 				else
 				{

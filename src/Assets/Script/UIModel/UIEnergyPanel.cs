@@ -26,9 +26,13 @@ public class UIEnergyPanel :ButtonInterface {
 		case "OKBtn":
 			if(Singleton<PlayerData>.Instance.GetPowerInfo().GetRemaningBuyCount()>0)
 			{
-				Singleton<PlayerData>.Instance.GetPowerInfo().BuyPower();
-				Refresh();
-				TipTools.ShowTip("购买成功！",2);
+				if(Singleton<PlayerData>.Instance.GetPowerInfo().BuyPower())
+				{
+					Refresh();
+					TipTools.ShowTip("购买成功！",2);
+				}
+				else
+					TipTools.ShowTip("钻石不足，请充值钻石!",2);
 			}
 			else
 			{

@@ -129,12 +129,14 @@ public class PowerInfo : BaseInfo
         return false;
     }
 
-    public void BuyPower()
+    public bool BuyPower()
     {
         int c = 120;
-        Singleton<PlayerData>.Instance.selfData.bag.AddItem(new ItemInfo(GameConfig.POWER_ITEM, c, false), true, false);
-        Singleton<PlayerData>.Instance.UseDaimond(GetPrice());
+        if (!Singleton<PlayerData>.Instance.UseDaimond(GetPrice()))
+            return false;
         buyCount++;
+        Singleton<PlayerData>.Instance.selfData.bag.AddItem(new ItemInfo(GameConfig.POWER_ITEM, c, false), true, false);
+        return true;
     }
 
     public void AddPower()

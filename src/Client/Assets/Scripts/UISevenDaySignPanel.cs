@@ -38,7 +38,7 @@ public class UISevenDaySignPanel : ButtonInterface
                 List<ItemInfo> infos = item.GetItemList();
                 for (int i = 0; i < infos.Count; i++)
                 {
-                    Singleton<PlayerData>.Instance.GetBag().AddItem(infos[i]);
+                    Singleton<PlayerData>.Instance.GetBag().AddItem(infos[i], true);
                 }
                 Singleton<PlayerData>.Instance.SetSevenCount();
                 Singleton<PlayerData>.Instance.SetSevenIsShow(true);

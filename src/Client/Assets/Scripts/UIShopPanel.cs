@@ -92,7 +92,7 @@ public class UIShopPanel : ButtonInterface
         if (buySuccess)
         {
             ItemInfo info = new ItemInfo(this.currentItem.GetInfo().GetId(), this.currentItem.GetInfo().GetNum(),true);
-            ItemInfo item = Singleton<PlayerData>.Instance.selfData.bag.AddItem(info);
+            ItemInfo item = Singleton<PlayerData>.Instance.selfData.bag.AddItem(info, true);
             equipCompose = PrefabManager.instance.CreateObject("EquipCompose", this.transform).GetComponent<EquipCompose>();
             equipCompose.Init(item, EquipComposeBack);
             BuyPanel.SetActive(false);

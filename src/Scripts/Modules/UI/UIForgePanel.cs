@@ -117,7 +117,7 @@ public class UIForgePanel : ButtonInterface
         List<ItemInfo> infos = new List<ItemInfo>();
         foreach (var item in items)
         {
-            if (item.GetEquipPos() == index + 1)
+            if (item.GetItemType() == ItemType.EQUIP && item.GetEquipPos() == index)
             {
                 infos.Add(item);
             }
@@ -161,6 +161,7 @@ public class UIForgePanel : ButtonInterface
             GameObject item = PrefabManager.instance.CreateObject("EquipmentItem", BagItems[i].transform);
             item.SetActive(true);
             EquipmentItem itemScript = item.GetComponent<EquipmentItem>();
+            itemScript.Init(infos[i], i);
             itemScript.GetComponent<Btn>().bin = gameObject;
             itemScript.name = "item";
         }

@@ -25,6 +25,7 @@ public class TreasureInfo : BaseInfo
 	{
 		this.eState = da.eState;
 		this.type = da.type;
+		this.startLevTime = da.startTime;
 		this.useTime = 0f;
 		if (this.eState == 3)
 		{

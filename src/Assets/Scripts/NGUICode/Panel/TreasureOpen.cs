@@ -56,6 +56,7 @@ public class TreasureOpen : ButtonInterface
         {
             items.Enqueue(DrawOne(type));
         }
+        Singleton<BatNet>.Instance.SaveAllItem();
     }
 
     List<ChestConfig>[] chestList;

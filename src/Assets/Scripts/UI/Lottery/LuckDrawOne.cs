@@ -63,6 +63,7 @@ public class LuckDrawOne : ButtonInterface
                     {
                         Singleton<PlayerData>.Instance.UseGold(GameConfig.GOLD_ONEDRAW_PRICE);
                         ResetItem(Singleton<PlayerData>.Instance.GetLuckDraw().DrawOne(true));
+                        Singleton<BatNet>.Instance.SaveAllItem();
                     }
                     else
                     {
@@ -75,6 +76,7 @@ public class LuckDrawOne : ButtonInterface
                     {
                         Singleton<PlayerData>.Instance.UseDaimond(GameConfig.GetDaimond(GameConfig.DAIMOND_ONEDRAW_PRICE));
                         ResetItem(Singleton<PlayerData>.Instance.GetLuckDraw().DrawOne(false));
+                        Singleton<BatNet>.Instance.SaveAllItem();
 
                     }
                     else

@@ -259,6 +259,7 @@ public class UIMercenaryPanel : ButtonInterface
         MercenaryCloseBtns[index].SetActive(false);
         Singleton<PlayerData>.Instance.selfData.SetCurrentMercenar(index, null);
         this.MercenaryStateLabel.SetText("现役佣兵 [FF7900]{0}[-]/3", Singleton<PlayerData>.Instance.selfData.GetUseMercenarCount());
+        Singleton<BatNet>.Instance.SaveMercanars();
         WorldMapView.SetBattlePowerNum(Singleton<PlayerData>.Instance.GetSelfDataBattleNum());
     }
 
