@@ -18,6 +18,8 @@ public static class Program
         ["WorldMap"] = new[] { Camera(), ("WorldMapFSM", null, new[] { typeof(WorldMapFSM) }) },
         ["GameSceneTutorial"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameSceneTutorial", "Scene/GameSceneTutorial", (Type[])null) },
         ["GameScene2D"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameScene2D", "Scene/GameScene2D", (Type[])null) },
+        ["GameSceneArena"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameSceneArena", "Scene/GameSceneArena", (Type[])null) },
+        ["GameSceneBoss"] = new[] { ("Main Camera", "Scene/BattleCamera", null), ("GameSceneBoss", "Scene/GameSceneBoss", (Type[])null) },
     };
 
     static (string, string, Type[]) Camera()

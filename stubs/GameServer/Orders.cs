@@ -389,6 +389,7 @@ namespace GameServer
             Role r = Self();
             Zone z = r != null ? ZoneOf(r) : (s.ZoneById(Str(args, "lid")) ?? ArgZone());
             JsonArray events = new JsonArray();
+            SettleArena(z);
             if (r != null)
             {
                 long since = State.Now() - 300;
@@ -901,6 +902,30 @@ namespace GameServer
                 AddLog(vs, log);
             }
             return Answer("onArenaScore", log.DeepClone());
+        }
+
+        // the daily arena settlement (21:00 China time, the first time the server is asked after it): every ranked player gets the arena coins of its rank by mail
+        private void SettleArena(Zone z)
+        {
+            long due = State.ArenaSettleTime(State.Now());
+            if (z.ArenaSettled == 0)
+            {
+                z.ArenaSettled = State.ArenaSettleTime(s.Started);
+            }
+            if (due <= z.ArenaSettled)
+            {
+                return;
+            }
+            z.ArenaSettled = due;
+            for (int rank = 1; rank <= z.Arena.Count; rank++)
+            {
+                Role r = s.Roles[z.Arena[rank - 1]];
+                if (r.Save != null)
+                {
+                    RewardTier t = s.ArenaTier(rank);
+                    s.Mail(r, "竞技场排名奖励", "今日竞技场结算，您的排名第" + rank + "名（" + t.Name + "）", t.Items, t.Counts);
+                }
+            }
         }
 
         private static void AddLog(Role r, JsonObject log)

@@ -128,6 +128,8 @@ namespace GameServer
         public Dictionary<int, List<PassEntry>> Passes = new Dictionary<int, List<PassEntry>>();
         public Boss Boss;
         public Boss LastBoss;
+        // the last daily arena settlement (21:00 China time) done, in unix seconds
+        public long ArenaSettled;
     }
 
     public class State
@@ -140,6 +142,7 @@ namespace GameServer
         public readonly List<Zone> Zones = new List<Zone>();
         public readonly Dictionary<string, GiftCode> Codes = new Dictionary<string, GiftCode>();
         public readonly List<RewardTier> BossRewards = new List<RewardTier>();
+        public readonly List<RewardTier> ArenaRewards = new List<RewardTier>();
         public string Notice = "欢迎来到游戏！服务器已开放，开服七天内冲级、累计消费有好礼。";
         private int nextId;
 
@@ -150,11 +153,18 @@ namespace GameServer
             AddCode("WELCOME", "welcome", false, 0, "3001,3000", "100,10000");
             AddCode("WELCOME2", "welcome", false, 0, "3001,3000", "100,10000");
             AddCode("LUCKY888", "lucky", true, 0, "3001", "888");
+            // a month card (the mail's "MCAR" attachment), once per player
+            AddCode("MONTHCARD", "monthcard", false, 0, "MCAR", "1");
             AddCode("SPRING2016", "spring", false, new DateTimeOffset(2016, 3, 1, 0, 0, 0, TimeSpan.FromHours(8)).ToUnixTimeSeconds(), "3000", "50000");
             BossRewards.Add(new RewardTier { Name = "第1名", From = 1, To = 1, Items = "3001,3000", Counts = "500,100000" });
             BossRewards.Add(new RewardTier { Name = "第2-3名", From = 2, To = 3, Items = "3001,3000", Counts = "300,50000" });
             BossRewards.Add(new RewardTier { Name = "第4-10名", From = 4, To = 10, Items = "3001,3000", Counts = "100,20000" });
             BossRewards.Add(new RewardTier { Name = "参与奖", From = 11, To = int.MaxValue, Items = "3000", Counts = "10000" });
+            // arena coins (3005) by arena rank at the daily settlement
+            ArenaRewards.Add(new RewardTier { Name = "第1名", From = 1, To = 1, Items = "3005", Counts = "300" });
+            ArenaRewards.Add(new RewardTier { Name = "第2-3名", From = 2, To = 3, Items = "3005", Counts = "200" });
+            ArenaRewards.Add(new RewardTier { Name = "第4-10名", From = 4, To = 10, Items = "3005", Counts = "120" });
+            ArenaRewards.Add(new RewardTier { Name = "第11名以后", From = 11, To = int.MaxValue, Items = "3005", Counts = "60" });
         }
 
         private void AddCode(string code, string pack, bool single, long expires, string items, string counts)
@@ -273,14 +283,31 @@ namespace GameServer
 
         public RewardTier BossTier(int rank)
         {
-            foreach (RewardTier t in BossRewards)
+            return Tier(BossRewards, rank);
+        }
+
+        public RewardTier ArenaTier(int rank)
+        {
+            return Tier(ArenaRewards, rank);
+        }
+
+        private static RewardTier Tier(List<RewardTier> tiers, int rank)
+        {
+            foreach (RewardTier t in tiers)
             {
                 if (rank >= t.From && rank <= t.To)
                 {
                     return t;
                 }
             }
-            return BossRewards[BossRewards.Count - 1];
+            return tiers[tiers.Count - 1];
+        }
+
+        // the latest daily arena settlement time (21:00 China time) at or before t
+        public static long ArenaSettleTime(long t)
+        {
+            long today = DayStart(t) + 21 * 3600;
+            return today <= t ? today : today - 86400;
         }
     }
 }

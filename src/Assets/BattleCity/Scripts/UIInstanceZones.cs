@@ -105,7 +105,7 @@ public class UIInstanceZones : ButtonInterface
             case "Item4":
             case "Item5":
                 LevelConfig configLevel = n.GetComponent<InstanceZonesReward>().GetLevelConfig();
-                if (Singleton<PlayerData>.Instance.GetTeamBatCount()[configLevel.MapID -201] >=0)
+                if (Singleton<PlayerData>.Instance.GetTeamBatCount()[configLevel.MapID -201] > 0)
                 {
                     if (Singleton<PlayerData>.Instance.selfData.GetRoleInfo().GetLv() < configLevel.OpenLv)
                     {
@@ -142,9 +142,10 @@ public class UIInstanceZones : ButtonInterface
                 LevelConfig configLevel3 = n.transform.parent.GetComponent<InstanceZonesReward>().GetLevelConfig();
                 threeStarInfo = Singleton<PlayerData>.Instance.GetlevelById(configLevel3._id);
                
-                if (Singleton<PlayerData>.Instance.GetTeamBatCount()[configLevel3.MapID - 201] < 0)
+                if (Singleton<PlayerData>.Instance.GetTeamBatCount()[configLevel3.MapID - 201] <= 0)
                 {
                     TipTools.ShowTip("已达到每日最高挑战次数", 2.0f);
+                    return;
                 }
 
                 if (Singleton<PlayerData>.Instance.GetVip() > 1 || Singleton<PlayerData>.Instance.selfData.GetLv() >= GameConfig.OPEN_TEAM_LV)

@@ -16,10 +16,22 @@ public class WorldBossState : FSMState
         switch (state)
         {
             case 0:
-                gameObject = PrefabManager.instance.CreateObject("WorldBossPanel", world.GetUIRoot());
-                ui = gameObject.GetComponent<UIWorldBossPanel>();
+                // 世界BOSS面板在BOSS场景里：先向服务器取BOSS信息、奖励列表，登记挑战，找来其他玩家，再进场景
                 state = 1;
+                Singleton<PlayerData>.Instance.boss = new WorldBossInfo(StartBoss);
                 break;
         }
+    }
+
+    private void StartBoss(bool ok, string reason)
+    {
+        if (ok)
+        {
+            UILoading.LoadingTo("GameSceneBoss", 0);
+            return;
+        }
+        Singleton<PlayerData>.Instance.boss = null;
+        TipTools.ShowTip(reason == "DEAD" ? "世界BOSS已被击杀，请等待下一次挑战" : "世界BOSS尚未出现，请稍后再来", 2);
+        ProcBack();
     }
 }

@@ -61,6 +61,7 @@ public class WorldMapFSM : FSM {
     void Awake()
     {
         Singleton<PlayerData>.Instance.selfData.GetFight().Stop();
+        Singleton<PlayerData>.Instance.stopUpdateRolePro = false;
         if (Singleton<PlayerData>.Instance.serverData.expDouble != null)
         {
             Singleton<PlayerData>.Instance.GetDynParty().SetDoubleExpTime(Singleton<PlayerData>.Instance.serverData.expDouble.startTime, Singleton<PlayerData>.Instance.serverData.expDouble.endingTime);

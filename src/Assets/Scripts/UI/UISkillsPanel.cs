@@ -292,7 +292,7 @@ public class UISkillsPanel : ButtonInterface
 			}
 			else
 			{
-				SkillShow.ShowSkill(GetCurrentSkillInfo().GetActiveSkillID()-9);
+				SkillShow.ShowSkill(Math.Max(GetCurrentSkillInfo().GetActiveSkillID()-9, 0));
 				PlayerAnimator.Play("Skill"+(GetCurrentSkillInfo().GetActiveSkillID()-9));
 			}
 		}

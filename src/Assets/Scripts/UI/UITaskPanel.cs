@@ -113,6 +113,8 @@ public class UITaskPanel : ButtonInterface
 		if(inf != null)
 		{
 			inf.GetReward();
+			Singleton<BatNet>.Instance.SaveAllItem();
+			Singleton<BatNet>.Instance.SaveTasks();
 			AudioTools.instance.GetAudioManager().PlaySE("TaskCompletion", 0f);
 		}
 		ChangeItems();
@@ -171,6 +173,7 @@ public class UITaskPanel : ButtonInterface
 		if(Singleton<PlayerData>.Instance.CheckAllowGetTaskBox(i))
 		{
 			items = Singleton<PlayerData>.Instance.GetTaskBoxReward(i);
+			Singleton<BatNet>.Instance.SaveTasks();
 			if(items != null)
 			{
 				ShowGetItem();

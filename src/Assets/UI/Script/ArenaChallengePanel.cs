@@ -64,6 +64,7 @@ public class ArenaChallengePanel : ButtonInterface
         {
             case "BackBtn":
                 Singleton<BatNet>.Instance.SaveMercanars();
+                Singleton<BatNet>.Instance.SaveArenaCounts();
                 Singleton<BatNet>.Instance.SavePlayerData();
                 Destroy(gameObject);
                 break;

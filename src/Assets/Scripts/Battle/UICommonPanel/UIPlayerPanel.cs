@@ -271,8 +271,8 @@ public class UIPlayerPanel :ButtonInterface
     {
         if(Singleton<PlayerData>.Instance.UseDaimond(info.TimeToDiamond()))
         {
-            info.AddLv();
             info.SetOneKeyPractice();
+            info.AddLv();
             TipTools.ShowTip(string.Format(
                 Singleton<TextTool>.Instance.LanguageForNGUI("晋升为{0}！"),
                 GameDB.GetRoleTitle(Singleton<PlayerData>.Instance.selfData.GetLv())), 1f);

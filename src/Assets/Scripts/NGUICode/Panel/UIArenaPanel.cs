@@ -112,8 +112,8 @@ public class UIArenaPanel : ButtonInterface
     {
 
         DateTime startTime = GameTimer.GetServerDataTime();
-        DateTime endTime = DateTime.Now.Date;
-        if (DateTime.Now.Hour >= 21)
+        DateTime endTime = startTime.Date;
+        if (startTime.Hour >= 21)
         {
             endTime = endTime.AddDays(1);
             endTime = endTime.AddHours(21);
