@@ -525,6 +525,16 @@ namespace UnityEngine
                 }
                 return prefab;
             }
+            if (type == typeof(Object) && File.Exists(file + ".asset.json"))
+            {
+                // An asset of a script type (e.g. a behaviour tree): {"type": "Full.TypeName"}, named after its file.
+                using (JsonDocument doc = JsonDocument.Parse(File.ReadAllText(file + ".asset.json"), new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip }))
+                {
+                    Object asset = (Object)Activator.CreateInstance(Prefab.FindType(doc.RootElement.GetProperty("type").GetString()), true);
+                    asset.name = Path.GetFileName(path);
+                    return asset;
+                }
+            }
             if (type == typeof(Object) || type == typeof(TextAsset))
             {
                 foreach (string ext in new[] { ".json", ".txt", ".bytes", ".xml", ".csv" })

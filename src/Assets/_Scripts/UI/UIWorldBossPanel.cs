@@ -154,6 +154,7 @@ public class UIWorldBossPanel : ButtonInterface
                     if (isSetRevive)
                     {
                         isSetRevive = false;
+                        ResetWorldBossPlayer();
                         Singleton<GameManager>.Instance.Scene.gameScenePanel.WorldBossSetReLive();
                     }
                     DekaronLabel.SetText("挑战");
@@ -270,6 +271,7 @@ public class UIWorldBossPanel : ButtonInterface
                 {
                     Singleton<GameManager>.Instance.Scene.gameScenePanel.WorldBossSetReLive();
                     Singleton<PlayerData>.Instance.Resetrelivetime();
+                    ResetWorldBossPlayer();
                     Singleton<GameManager>.Instance.Revive();
                     Singleton<PlayerData>.Instance.boss.Relive();
                     Singleton<GameManager>.Instance.StoryContinue();
