@@ -702,7 +702,7 @@ public class ControllerEnemy : ControllerBase
 
     public override void DoAtk()
     {
-        if(this.GetComponent<BehaviorTree>().ExternalBehavior.name == "NewMonster" && this.MonType == EType.Monster && this.isTargetEnable() && UnityEngine.Random.Range(0, 100) < 40)
+        if(this.GetComponent<BehaviorTree>().ExternalBehavior != null && this.GetComponent<BehaviorTree>().ExternalBehavior.name == "NewMonster" && this.MonType == EType.Monster && this.isTargetEnable() && UnityEngine.Random.Range(0, 100) < 40)
         {
             ForcePatrol();
             return;

@@ -26,11 +26,8 @@ public class BattlePanelState : FSMState
                 }
                 else
                 {
-                    // 不是玩家的关卡（如新手教学关）：当作没有刚打过的关
-                    if (last == null)
-                    {
-                        Singleton<GameManager>.Instance.LvlID = 0;
-                    }
+                    // 不是章节里的关卡（如新手教学关）：当作没有刚打过的关
+                    Singleton<GameManager>.Instance.LvlID = 0;
                     ui.Init(ProcBack);
                 }
                 state = 1;

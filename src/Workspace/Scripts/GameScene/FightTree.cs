@@ -28,8 +28,8 @@ public class FightTree : MonoBehaviour
         {
             tree = GetComponent<Behavior>();
         }
-        // 竞技场的角色由这棵树驱动（关卡里的行为树由关卡战斗自己处理）
-        if (tree == null || tree.ExecutionStatus != TaskStatus.Running || Singleton<GameManager>.Instance.GameType != GameManager.EGameType.PK)
+        // 竞技场和世界BOSS的角色由这棵树驱动（关卡里的行为树由关卡战斗自己处理）
+        if (tree == null || tree.ExecutionStatus != TaskStatus.Running || Singleton<GameManager>.Instance.GameType != GameManager.EGameType.PK && Singleton<GameManager>.Instance.GameType != GameManager.EGameType.WorldBoss)
         {
             return;
         }
