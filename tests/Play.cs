@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -46,5 +47,76 @@ public sealed class Server : IDisposable
     public void Dispose()
     {
         GameServer.ServerHost.Stop(app);
+    }
+}
+
+// A player past the tutorial, as a new player gets there: a role created on its own device, the tutorial battle
+// played to its end (the scripted moves sweep the battle field; the spawns are random, so it is played again
+// until the world map comes), then the gift code's mail collected and the role practised up to 学徒三重, where
+// every panel of the world map is open. Each test class that uses it has its own server and player.
+public sealed class Veteran : IDisposable
+{
+    public readonly Server Server = new Server();
+    public readonly string Device;
+    public readonly string TutorialEnd;
+
+    public Veteran()
+    {
+        Device = Server.NewDevice();
+        string[] start = new[] { "wait 3", "click RegistBtn", "wait 1", "type name hero", "type pwd secret", "click RegistButton", "wait 1",
+            "type Account hero", "type Password secret", "click LoginBtn", "wait 2", "type NickName 侠客", "click CreateBtn", "wait 5" };
+        for (int i = 0; i < 3 && (TutorialEnd == null || !TutorialEnd.Contains("WorldMap(Clone)")); i++)
+        {
+            TutorialEnd = Server.Play(Device, start.Concat(Tutorial()).Append("show").ToArray());
+            start = Login;
+        }
+        Play("click SettingBtn", "wait 1", "type RedeemCodeLabel WELCOME", "click SureBtn", "wait 2", "click BackBtn", "wait 1",
+            "click EmailBtn", "wait 2", "click ReceiveBtn", "wait 2", "click BackBtn", "wait 1",
+            "click PlayerBtn", "wait 1", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 1", "click OneKeyPracticeBtn", "wait 1", "click YesBtn", "wait 1",
+            "click UpgradeBtn", "wait 1", "click OkBtn", "wait 2", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 1", "click OneKeyPracticeBtn", "wait 1",
+            "click YesBtn", "wait 1", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 2");
+    }
+
+    public static readonly string[] Login = { "wait 3", "click LoginBtn", "wait 5" };
+
+    // Logs in on the player's device, plays the commands and returns the screen.
+    public string Play(params string[] commands)
+    {
+        return Server.Play(Device, Login.Concat(commands).ToArray());
+    }
+
+    static string[] Walk(int x, string seconds)
+    {
+        return new[] { "drag Joystick " + x + " 0", "wait " + seconds, "click Joystick" };
+    }
+
+    static IEnumerable<string> Swing(int times)
+    {
+        return Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.65" }, times).SelectMany(s => s);
+    }
+
+    // Strikes to the right and to the left near the field's bottom, then again higher up.
+    static IEnumerable<string> Sweep(string walk)
+    {
+        return new[] { "drag Joystick 0 -1", "wait 1", "drag Joystick 0 1", "wait 0.18", "click Joystick" }.Concat(Walk(1, walk))
+            .Concat(Swing(8)).Concat(Walk(-1, "0.05")).Concat(Swing(8))
+            .Concat(new[] { "drag Joystick 0 1", "wait 0.36", "click Joystick" }).Concat(Walk(1, "0.05"))
+            .Concat(Swing(8)).Concat(Walk(-1, "0.05")).Concat(Swing(8));
+    }
+
+    // The tutorial's steps: walk to the mark, strike, three waves with the skill and the fighting spirit taught
+    // between them, the boss with the internal force's QTE.
+    static IEnumerable<string> Tutorial()
+    {
+        return Walk(1, "3").Concat(new[] { "click BtnAtk", "wait 0.7" }).Concat(Sweep("0.6"))
+            .Concat(Walk(1, "2.5")).Concat(new[] { "click Skill2", "wait 1" }).Concat(Sweep("1"))
+            .Concat(Walk(1, "2")).Concat(new[] { "click FightingSpiritBtn", "wait 1.5" }).Concat(Sweep("1"))
+            .Concat(Walk(1, "3")).Concat(new[] { "click BossBtn", "wait 1", "click ForceBtn", "wait 10", "click ForceIcon", "wait 0.5" })
+            .Concat(Sweep("0.9")).Concat(Sweep("0.05")).Append("wait 8");
+    }
+
+    public void Dispose()
+    {
+        Server.Dispose();
     }
 }
