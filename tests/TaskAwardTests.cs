@@ -14,27 +14,28 @@ public class TaskAwardTests : IClassFixture<Veteran>
     [Fact]
     public void RewardsArePaidOnceAndStayClaimedAfterARestart()
     {
-        string claimed = player.Play("click TaskBtn", "wait 2", "click DoneBtn", "wait 1", "show ActiveLabel", "click BackBtn", "wait 1",
+        string claimed = player.Play("click GoldAddBtn", "wait 1", "click BuyBtn", "wait 1", "click CloseBtn", "wait 1",
+            "click TaskBtn", "wait 2", "click DoneBtn[0]", "wait 1", "click DoneBtn[0]", "wait 1", "show ActiveLabel", "click BackBtn", "wait 1",
             "click AchievementBtn", "wait 2", "click OKBtn", "wait 1", "click BackBtn", "wait 1",
             "click SignRewardBtn", "wait 2", "click item[0]", "wait 1", "click BackBtn", "wait 1",
             "click SevenDayBtn", "wait 2", "click ReceiveBtn", "wait 1", "click BackBtn", "wait 1", "show GoldLabel", "show DiamondLabel");
 
-        Assert.Contains("ActiveLabel \"10\"", claimed);
-        Assert.Contains("GoldLabel \"21000\"", claimed);    // 10000 + 1000 signed in + 10000 on the seven-day first day
-        Assert.Contains("DiamondLabel \"118\"", claimed);   // 98 + 20 for owning 10000 gold
+        Assert.Contains("ActiveLabel \"20\"", claimed);    // the gold-hand task done by using it once, and the daily tickets
+        Assert.Contains("GoldLabel \"32000\"", claimed);    // 10000 + 10000 bought for 10 diamonds + 1000 for the task + 1000 signed in + 10000 on the first of seven days
+        Assert.Contains("DiamondLabel \"108\"", claimed);   // 98 - 10 + 20 for owning 10000 gold
 
         string again = player.Play("click TaskBtn", "wait 2", "show TaskPanel(Clone)", "click BackBtn", "wait 1",
             "click AchievementBtn", "wait 2", "show GameAchievement(Clone)", "click BackBtn", "wait 1",
             "click SignRewardBtn", "wait 2", "click item[0]", "wait 1", "show Tips(Clone)", "click BackBtn", "wait 1",
             "click SevenDayBtn", "wait 2", "show SevenDaySignPanel(Clone)", "click BackBtn", "wait 1", "show GoldLabel", "show DiamondLabel");
 
-        Assert.Contains("ActiveLabel \"10\"", again);
-        Assert.DoesNotContain("扫荡卷", again);
+        Assert.Contains("ActiveLabel \"20\"", again);
+        Assert.DoesNotContain("点金手", again);
         Assert.Contains("IsDone <AchievementDone>", again);
         Assert.Contains("TipLabel \"通用货币\"", again);   // the signed day only shows what its reward is
         Assert.Contains("IsDone <SignDone>", again);
-        Assert.Contains("GoldLabel \"21000\"", again);
-        Assert.Contains("DiamondLabel \"118\"", again);
+        Assert.Contains("GoldLabel \"32000\"", again);
+        Assert.Contains("DiamondLabel \"108\"", again);
     }
 
     [Fact]
@@ -45,6 +46,6 @@ public class TaskAwardTests : IClassFixture<Veteran>
 
         Assert.Contains("TipLabel \"未达到活跃度\"", screen);
         Assert.Contains("ReceiveBtn (grey)", screen);
-        Assert.Contains("CountLabel \"已累计消费2钻石\"", screen);
+        Assert.Matches("CountLabel \"已累计消费1?2钻石\"", screen);   // the 2 spent on practice, and 10 more if the other test ran first
     }
 }
