@@ -153,6 +153,8 @@ namespace GameServer
             AddCode("WELCOME", "welcome", false, 0, "3001,3000", "100,10000");
             AddCode("WELCOME2", "welcome", false, 0, "3001,3000", "100,10000");
             AddCode("LUCKY888", "lucky", true, 0, "3001", "888");
+            // equipment chips: the 精钢 sword's and helmet's, enough to compose each
+            AddCode("FORGE", "forge", false, 0, "2012,2013", "15,15");
             // a month card (the mail's "MCAR" attachment), once per player
             AddCode("MONTHCARD", "monthcard", false, 0, "MCAR", "1");
             AddCode("SPRING2016", "spring", false, new DateTimeOffset(2016, 3, 1, 0, 0, 0, TimeSpan.FromHours(8)).ToUnixTimeSeconds(), "3000", "50000");
