@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 // Job 3: a chat line is sent through the chat room and comes back into the chat panel with the sender's name; the
@@ -45,13 +46,13 @@ public class ChatTests : IClassFixture<Veteran>
     }
 
     [Fact]
-    public void ABroadcastSentToTheServerScrollsOnTheMap()
+    public async Task ABroadcastSentToTheServerScrollsOnTheMap()
     {
         string order = "{\"eventname\":\"sendBroadcast\",\"args\":{\"content\":\"恭喜玩家 路人 获得装备龙鳞戒指\",\"svrId\":\"1\"}}";
         using (HttpClient http = new HttpClient())
         {
             var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["d"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(order)) });
-            http.PostAsync(player.Server.Url, form).Result.EnsureSuccessStatusCode();
+            (await http.PostAsync(player.Server.Url, form)).EnsureSuccessStatusCode();
         }
 
         string screen = player.Play("wait 10", "show BroadcastRoot");
