@@ -53,7 +53,8 @@ public sealed class Server : IDisposable
 // A player past the tutorial, as a new player gets there: a role created on its own device, the tutorial battle
 // played to its end (the scripted moves sweep the battle field; the spawns are random, so it is played again
 // until the world map comes), then the gift code's mail collected and the role practised up to 学徒三重, where
-// every panel of the world map is open. Each test class that uses it has its own server and player.
+// every panel of the world map is open (the mail comes with the next poll of the server, every 10 seconds). Each
+// test class that uses it has its own server and player.
 public sealed class Veteran : IDisposable
 {
     public readonly Server Server = new Server();
@@ -70,7 +71,7 @@ public sealed class Veteran : IDisposable
             TutorialEnd = Server.Play(Device, start.Concat(Tutorial()).Append("show").ToArray());
             start = Login;
         }
-        Play("click SettingBtn", "wait 1", "type RedeemCodeLabel WELCOME", "click SureBtn", "wait 2", "click BackBtn", "wait 1",
+        Play("click SettingBtn", "wait 1", "type RedeemCodeLabel WELCOME", "click SureBtn", "wait 11", "click BackBtn", "wait 1",
             "click EmailBtn", "wait 2", "click ReceiveBtn", "wait 2", "click BackBtn", "wait 1",
             "click PlayerBtn", "wait 1", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 1", "click OneKeyPracticeBtn", "wait 1", "click YesBtn", "wait 1",
             "click UpgradeBtn", "wait 1", "click OkBtn", "wait 2", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 1", "click OneKeyPracticeBtn", "wait 1",
