@@ -1,0 +1,105 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Job 4: the level battle. Level 1 of the battle map is played to a win (stars, rewards, saved) and to a loss (time
+// runs out); a cleared level is swept; entering or sweeping with too little energy is refused.
+public class LevelBattleTests : IClassFixture<Veteran>
+{
+    readonly Veteran player;
+    static readonly object winLock = new object();
+    static string won;
+
+    public LevelBattleTests(Veteran player)
+    {
+        this.player = player;
+    }
+
+    static readonly string[] OpenLevelOne = { "click BattleBtn", "wait 2", "click Map1", "wait 1", "click Level1", "wait 1" };
+
+    static string[] Walk(int x, string seconds)
+    {
+        return new[] { "drag Joystick " + x + " 0", "wait " + seconds, "click Joystick" };
+    }
+
+    // Faces one way and strikes three times, then the other way.
+    static IEnumerable<string> Strike(int x)
+    {
+        var swing = Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.65" }, 3).SelectMany(s => s);
+        return Walk(x, "0.05").Concat(swing).Concat(Walk(-x, "0.05")).Concat(swing);
+    }
+
+    // At the field's bottom and again higher up: walks (if walk > 0 s), then strikes both ways.
+    static IEnumerable<string> Pass(int x, string walk)
+    {
+        var step = walk == null ? new string[0] : Walk(x, walk);
+        return new[] { "drag Joystick 0 -1", "wait 1", "drag Joystick 0 1", "wait 0.18", "click Joystick" }.Concat(step).Concat(Strike(-x))
+            .Concat(new[] { "drag Joystick 0 1", "wait 0.36", "click Joystick" }).Concat(step).Concat(Strike(-x));
+    }
+
+    static IEnumerable<string> SweepLevelOne()
+    {
+        return new[] { "wait 1" }.Concat(Pass(-1, "3")).Concat(Pass(1, "5")).Concat(Pass(-1, "5")).Concat(Pass(1, "5"))
+            .Concat(Walk(1, "3")).Concat(Walk(1, "5")).Concat(Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4"))
+            .Concat(Walk(1, "5")).Concat(Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4")).Append("wait 6");
+    }
+
+    // Level 1 won once for the class: the map before, the score screen, the map after.
+    string Win()
+    {
+        lock (winLock)
+        {
+            if (won == null)
+                won = player.Play(new[] { "show WorldMap(Clone)" }.Concat(OpenLevelOne).Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn" })
+                    .Concat(SweepLevelOne()).Concat(new[] { "show GameScene2D", "click Close", "wait 1", "click SureBtn", "wait 4", "show WorldMap(Clone)" }).ToArray());
+            return won;
+        }
+    }
+
+    static int Number(string screen, string label, int which)
+    {
+        return int.Parse(Regex.Matches(screen, "^  " + label + " \"(\\d+)", RegexOptions.Multiline)[which].Groups[1].Value);
+    }
+
+    [Fact]
+    public void LevelOneIsWonWithStarsAndRewardsAndStaysClearedAfterARestart()
+    {
+        string screen = Win();
+
+        Assert.Contains("GameOverScore(Clone)", screen);
+        Assert.Contains("      MyStars\n        Star1\n        Star2\n        Star3\n", screen);
+        Assert.Contains("GetGoldLabel \"120\"", screen);
+        Assert.Contains("NameLabel \"[b9ff00]新手长剑碎片[-]\"", screen);
+        int gold = Number(screen, "GoldLabel", 0);
+
+        screen = player.Play(OpenLevelOne.Concat(new[] { "show WorldMap(Clone)" }).ToArray());
+
+        Assert.Contains("Level1 <BattleLevelBtnIcon>\n            NameLabel \"青石镇一\"\n            LevelLabel \"\"\n            MyStars\n              Star1\n              Star2\n              Star3", screen);
+        Assert.Contains("Level2 <BattleLevelBtnIcon>\n", screen);
+        Assert.True(Number(screen, "GoldLabel", 0) >= gold + 120);
+    }
+
+    [Fact]
+    public void ALossAndSweepsSpendEnergyUntilEnteringOrSweepingIsRefused()
+    {
+        Win();
+        string screen = player.Play(OpenLevelOne.Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn", "wait 185", "show GameScene2D", "wait 3", "click SureBtn", "wait 4", "show WorldMap(Clone)" }).ToArray());
+
+        Assert.Contains("GameLose(Clone)", screen);
+        Assert.DoesNotContain("GameOverScore(Clone)", screen);
+        Assert.Contains("    BattlePanel(Clone)", screen);
+
+        // The day's sweep tickets from the daily task, then one sweep after another until the energy is short.
+        var sweeps = Enumerable.Repeat(new[] { "click ThreeStarsBtn", "wait 0.5", "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/mopup/SureBtn", "wait 0.5" }, 20).SelectMany(s => s);
+        screen = player.Play(new[] { "click TaskBtn", "wait 2", "click DoneBtn", "wait 1", "click WorldMap(Clone)/UI Root/TaskPanel(Clone)/BackBtn", "wait 1" }
+            .Concat(OpenLevelOne).Concat(new[] { "show WorldMap(Clone)", "click ThreeStarsBtn", "wait 0.5", "show WorldMap(Clone)", "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/mopup/SureBtn", "wait 0.5" })
+            .Concat(sweeps).Concat(new[] { "show WorldMap(Clone)", "click ChallengesBtn", "wait 0.5", "show" }).ToArray());
+
+        Assert.Contains("goldNum \"120\"", screen);
+        Assert.Equal(Number(screen, "EnergyLabel", 0) - 6, Number(screen, "EnergyLabel", 1));
+        Assert.True(Number(screen, "EnergyLabel", 2) < 6);
+        Assert.Contains("TipLabel \"体力不足。\"", screen);
+        Assert.DoesNotContain("GameScene2D", screen);
+    }
+}
