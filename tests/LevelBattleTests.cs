@@ -102,4 +102,21 @@ public class LevelBattleTests : IClassFixture<Veteran>
         Assert.Contains("TipLabel \"体力不足。\"", screen);
         Assert.DoesNotContain("GameScene2D", screen);
     }
+
+    [Fact]
+    public void TheLevelRankShowsTheWinnerAndItsRewardIsClaimedOnce()
+    {
+        Win();
+        string[] rank = OpenLevelOne.Concat(new[] { "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/MapShows/RankBtn", "wait 2",
+            "show WorldMap(Clone)/UI Root/BattlePanel(Clone)/LevelRankList" }).ToArray();
+        string screen = player.Play(rank.Append("click ReceiveBtn").Append("wait 1").ToArray());
+
+        Assert.Contains("  NameLabel \"侠客\"\n  RankLabel \"1\"", screen);
+        Assert.Contains("      NameLabel \"侠客\"\n      RankLabel \"第1名\"", screen);
+        Assert.Contains("  ReceiveBtn", screen);
+
+        screen = player.Play(rank);
+        Assert.Contains("RankLabel \"第1名\"", screen);
+        Assert.DoesNotContain("ReceiveBtn", screen);
+    }
 }
