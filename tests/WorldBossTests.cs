@@ -1,0 +1,67 @@
+using System.Linq;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using Xunit;
+
+// Job 12: the world boss: attack it (the server keeps its HP and the damage ranks), the rank list and rewards,
+// inspire and revive for diamonds.
+public class WorldBossTests : IClassFixture<Veteran>
+{
+    readonly Veteran player;
+
+    public WorldBossTests(Veteran player)
+    {
+        this.player = player;
+    }
+
+    static string[] Swing(int times)
+    {
+        return Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.5" }, times).SelectMany(s => s).ToArray();
+    }
+
+    // The boss as the server keeps it (the order the boss panel sends), as the game reads it.
+    JsonNode Boss()
+    {
+        string order = System.Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"eventname\":\"reqBossInfo\",\"args\":{\"svrId\":\"1\"}}"));
+        using (HttpClient http = new HttpClient())
+        {
+            string answer = http.PostAsync(player.Server.Url, new FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("d", order) })).Result.Content.ReadAsStringAsync().Result;
+            return JsonNode.Parse(Encoding.UTF8.GetString(System.Convert.FromBase64String(answer)))["args"];
+        }
+    }
+
+    [Fact]
+    public void AttackingTheBossLowersItsHpOnTheServerAndRanksThePlayer()
+    {
+        string screen = player.Play(new[] { "click WorldBossBtn", "wait 5", "click DekaronBtn", "wait 6" }.Concat(Swing(20))
+            .Concat(new[] { "click PauseBtn", "wait 7", "show WorldBossPanel", "click RankingListBtn", "wait 1", "show Item1", "click RankingRewardBtn", "wait 1", "show RewardGrid" }).ToArray());
+
+        string hurt = Regex.Match(screen, "    HurtLabel \"(\\d+)\"").Groups[1].Value;
+        Assert.NotEqual("0", hurt);
+        Assert.Contains("    RanklingListLabel \"1\"", screen);
+        Assert.Contains("Item1\n  RankLabel \"1\"\n  NameLabel \"侠客\"\n  HurtLabel \"" + hurt + "\"", screen);
+        Assert.Contains("    NameLabel \"第1名\"", screen);
+        JsonNode boss = Boss();
+        Assert.Equal((long)boss["hp"] - long.Parse(hurt), (long)boss["chp"]);
+
+        string again = player.Play("click WorldBossBtn", "wait 5", "show HurtLabel");
+        Assert.Contains("HurtLabel \"" + hurt + "\"", again);
+    }
+
+    [Fact]
+    public void InspireAndReviveCostDiamondsAndAreRefusedWithoutThem()
+    {
+        string[] leave = { "click PauseBtn", "wait 1", "click BackBtn", "wait 1", "click YesBtn", "wait 4", "click WorldBossBtn", "wait 5", "show RelivePrice", "click ReviveBtn", "wait 2" };
+        string screen = player.Play(new[] { "click WorldBossBtn", "wait 5", "click IncentiveBtn", "wait 1", "show IncentiveLabel", "click DekaronBtn", "wait 3" }.Concat(leave)
+            .Concat(new[] { "show HPLabel", "click PauseBtn", "wait 1", "click IncentiveBtn", "wait 1", "show Dailog(Clone)", "show IncentiveLabel", "click NoBtn", "wait 1", "click DekaronBtn", "wait 1" })
+            .Concat(leave).Concat(new[] { "show Dailog(Clone)" }).ToArray());
+
+        Assert.Contains("IncentiveLabel \"当前属性加成10%\"", screen);
+        Assert.Contains("RelivePrice \"50\"", screen);
+        Assert.Matches("HPLabel \"\\[FF7900\\](\\d+)\\[-\\]/\\1\"", screen);
+        Assert.Equal(2, Regex.Matches(screen, "  ContentLabel \"钻石不足，请充值钻石!\"").Count);
+        Assert.Contains("  DiamondLabel \"18\"", player.Play("show WorldMap(Clone)"));
+    }
+}
