@@ -1,7 +1,8 @@
 using Xunit;
 
 // Job 11: the arena: set the team and skills, challenge an opponent the server holds, fight, see the rank list
-// and the records; the daily challenge count is kept, and a challenge within the cool-down costs diamonds.
+// and the records; the daily challenge count is kept; a challenge within the cool-down costs diamonds, the reward
+// shop arena coins.
 public class ArenaTests : IClassFixture<Veteran>
 {
     readonly Veteran player;
@@ -50,18 +51,20 @@ public class ArenaTests : IClassFixture<Veteran>
     }
 
     [Fact]
-    public void AChallengeWithinTheCoolDownCostsFiftyDiamondsAndIsRefusedWithoutThem()
+    public void AChallengeInTheCoolDownCostsDiamondsAndTheRewardShopCostsArenaCoinsBothRefusedWithoutThem()
     {
         Fight();
 
         string screen = player.Play("show DiamondLabel", "click ArenaBtn", "wait 3", "click ArenaPlayer[0]", "wait 1", "show Dailog(Clone)", "click YesBtn", "wait 1",
             "show DiamondLabel", "show ArenaChallengePanel(Clone)", "click ArenaChallengeBtn", "wait 40", "click SureBtn", "wait 5", "click ArenaPlayer[0]", "wait 1",
-            "click YesBtn", "wait 1", "show Dailog(Clone)", "show DiamondLabel");
+            "click YesBtn", "wait 1", "show Dailog(Clone)", "click NoBtn", "wait 1", "show DiamondLabel", "click RewardBtn", "wait 2", "show ArenaLabel",
+            "click ShopItem[0]", "wait 1", "click BuyBtn", "wait 1", "show Tips(Clone)");
 
         Assert.StartsWith("DiamondLabel \"98\"", screen);
         Assert.Contains("  ContentLabel \"距离挑战时间还有", screen);
         Assert.Contains("DiamondLabel \"48\"\nArenaChallengePanel(Clone)", screen);
         Assert.Contains("  ContentLabel \"钻石不足，请充值钻石!\"", screen);
-        Assert.EndsWith("DiamondLabel \"48\"", screen.TrimEnd());
+        Assert.Contains("DiamondLabel \"48\"\nArenaLabel \"0\"", screen);
+        Assert.Contains("  TipLabel \"竞技币不足\"", screen);
     }
 }

@@ -16,9 +16,12 @@ public class WorldBossTests : IClassFixture<Veteran>
         this.player = player;
     }
 
-    static string[] Swing(int times)
+    // Walks to the right and strikes both ways, three times over (the boss comes from the right).
+    static string[] Fight()
     {
-        return Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.5" }, times).SelectMany(s => s).ToArray();
+        string[] walk = { "drag Joystick 1 0", "wait 1.5", "click Joystick" }, turn = { "drag Joystick -1 0", "wait 0.05", "click Joystick" };
+        string[] swing = Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.6" }, 6).SelectMany(s => s).ToArray();
+        return Enumerable.Repeat(walk.Concat(swing).Concat(turn).Concat(swing), 3).SelectMany(s => s).ToArray();
     }
 
     // The boss as the server keeps it (the order the boss panel sends), as the game reads it.
@@ -35,7 +38,7 @@ public class WorldBossTests : IClassFixture<Veteran>
     [Fact]
     public void AttackingTheBossLowersItsHpOnTheServerAndRanksThePlayer()
     {
-        string screen = player.Play(new[] { "click WorldBossBtn", "wait 5", "click DekaronBtn", "wait 6" }.Concat(Swing(20))
+        string screen = player.Play(new[] { "click WorldBossBtn", "wait 5", "click DekaronBtn", "wait 3" }.Concat(Fight())
             .Concat(new[] { "click PauseBtn", "wait 7", "show WorldBossPanel", "click RankingListBtn", "wait 1", "show Item1", "click RankingRewardBtn", "wait 1", "show RewardGrid" }).ToArray());
 
         string hurt = Regex.Match(screen, "    HurtLabel \"(\\d+)\"").Groups[1].Value;
