@@ -65,6 +65,10 @@ public class WorldBossTests : IClassFixture<Veteran>
         Assert.Contains("RelivePrice \"50\"", screen);
         Assert.Matches("HPLabel \"\\[FF7900\\](\\d+)\\[-\\]/\\1\"", screen);
         Assert.Equal(2, Regex.Matches(screen, "  ContentLabel \"钻石不足，请充值钻石!\"").Count);
-        Assert.Contains("  DiamondLabel \"18\"", player.Play("show WorldMap(Clone)"));
+
+        // started again: the diamonds spent are kept, and so is the cool-down of leaving a fight (waited out here)
+        string again = player.Play("show DiamondLabel", "click WorldBossBtn", "wait 5", "show ReliveTime", "wait 60");
+        Assert.StartsWith("DiamondLabel \"18\"", again);
+        Assert.Contains("ReliveTime \"00:00:", again);
     }
 }
