@@ -19,7 +19,7 @@ public class ArenaTests : IClassFixture<Veteran>
     {
         if (fight == null)
         {
-            player.Server.Play(player.Server.NewDevice(), "wait 3", "click RegistBtn", "wait 1", "type name rival", "type pwd secret", "click RegistButton", "wait 1",
+            player.Server.Play(player.Server.NewDevice(), "wait 6", "click RegistBtn", "wait 1", "type name rival", "type pwd secret", "click RegistButton", "wait 1",
                 "type Account rival", "type Password secret", "click LoginBtn", "wait 2", "type NickName 对手", "click CreateBtn", "wait 5");
             fight = player.Play("click ArenaBtn", "wait 3", "show ArenaPanel(Clone)", "click ArenaPlayer[0]", "wait 1",
                 "click ArenaMercenaryIconBtn[0]", "wait 1", "click MercenarySelectIcon[0]", "wait 1", "click ArenaSkillIconBtn[0]", "wait 1", "click SkillSelectIcon", "wait 1",

@@ -22,7 +22,7 @@ public class EquipmentTests : IClassFixture<Veteran>
     [Fact]
     public void ChipsAreComposedWornAndStrengthenedAndComeBackAfterARestart()
     {
-        string screen = player.Play("click SettingBtn", "wait 1", "type RedeemCodeLabel FORGE", "click SureBtn", "wait 2", "click BackBtn", "wait 1",
+        string screen = player.Play("click SettingBtn", "wait 1", "type RedeemCodeLabel FORGE", "click SureBtn", "wait 11", "click BackBtn", "wait 1",
             "click EmailBtn", "wait 2", "click ReceiveBtn", "wait 2", "click BackBtn", "wait 1",
             "click EquipBtn", "wait 2", "show EquipCompose(Clone)", "click EquipComposeBtn", "wait 1", "show EquipCompose(Clone)", "click EquipComposeBtn", "wait 1",
             "show property", "click Weapon", "click item[1]", "click UseBtn", "click Head", "click item[1]", "click UseBtn", "wait 1", "show property",

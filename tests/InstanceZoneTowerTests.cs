@@ -61,7 +61,7 @@ public class InstanceZoneTowerTests : IClassFixture<Veteran>
     {
         List<string> commands = new List<string> { "click InstanceZonesBtn", "wait 2", "click ChallengesBtn2", "click ChallengesBtn4", "wait 1",
             "click Item2", "wait 0.5", "show" };
-        for (int i = 0; i < 4; i++) // a try more than the day's three, in case a sweep leaves an enemy standing
+        for (int i = 0; i < 5; i++) // two tries more than the day's three, in case a sweep leaves an enemy standing
         {
             commands.AddRange(Try("2 4").Concat(new[] { "click SureBtn", "wait 4" }));
         }

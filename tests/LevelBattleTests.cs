@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -109,14 +110,16 @@ public class LevelBattleTests : IClassFixture<Veteran>
         Win();
         string[] rank = OpenLevelOne.Concat(new[] { "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/MapShows/RankBtn", "wait 2",
             "show WorldMap(Clone)/UI Root/BattlePanel(Clone)/LevelRankList" }).ToArray();
-        string screen = player.Play(rank.Append("click ReceiveBtn").Append("wait 1").ToArray());
+        string screen = player.Play(rank.Append("show WorldMap(Clone)/DiamondLabel").Append("click ReceiveBtn").Append("wait 1").ToArray());
 
         Assert.Contains("  NameLabel \"侠客\"\n  RankLabel \"1\"", screen);
         Assert.Contains("      NameLabel \"侠客\"\n      RankLabel \"第1名\"", screen);
         Assert.Contains("  ReceiveBtn", screen);
 
-        screen = player.Play(rank);
-        Assert.Contains("RankLabel \"第1名\"", screen);
-        Assert.DoesNotContain("ReceiveBtn", screen);
+        string again = player.Play(rank.Append("show WorldMap(Clone)/DiamondLabel").ToArray());
+        Assert.Contains("RankLabel \"第1名\"", again);
+        Assert.DoesNotContain("ReceiveBtn", again);
+        Func<string, int> diamonds = s => int.Parse(Regex.Match(s, "^DiamondLabel \"(\\d+)", RegexOptions.Multiline).Groups[1].Value);
+        Assert.Equal(diamonds(screen) + 100, diamonds(again));   // the first place's 100 diamonds, kept
     }
 }

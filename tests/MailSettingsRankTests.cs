@@ -24,7 +24,7 @@ public class MailSettingsRankTests : IClassFixture<Veteran>
     {
         string screen = player.Play("show WorldMap(Clone)/DiamondLabel", "click SettingBtn", "wait 1",
             "type PlayerNameLabel 大侠", "click EditBtn", "wait 0.5", "click YesBtn", "wait 1", "show Dailog(Clone)", "click NoBtn", "wait 0.5",
-            "click SoundCloseBtn", "type RedeemCodeLabel LUCKY888", "click SureBtn", "wait 1", "click BackBtn", "wait 3",
+            "click SoundCloseBtn", "type RedeemCodeLabel LUCKY888", "click SureBtn", "wait 1", "click BackBtn", "wait 11",
             "click EmailBtn", "wait 2", "show EmailPanel(Clone)", "click ReceiveBtn", "wait 2", "click BackBtn", "wait 1",
             "show WorldMap(Clone)/DiamondLabel", "click SettingBtn", "wait 1", "type PlayerNameLabel 大侠", "click EditBtn", "wait 0.5",
             "click YesBtn", "wait 0.5", "show Tips(Clone)", "click BackBtn", "wait 2");

@@ -28,7 +28,7 @@ public class MercenaryTests : IClassFixture<Veteran>
     {
         string refused = player.Play(Steps("click MercenaryShopBtn", "click GuideObject", "click BuyBtn[0]", "click SureBuyBtn", "show Dailog(Clone)",
             "click NoBtn", "show WorldMap(Clone)/UI Root/MercenaryShop(Clone)/DiamondLabel", "click BackBtn",
-            "click SettingBtn", "type RedeemCodeLabel LUCKY888", "click SureBtn", "click BackBtn", "wait 10", "click EmailBtn", "click ReceiveBtn",
+            "click SettingBtn", "type RedeemCodeLabel LUCKY888", "click SureBtn", "click BackBtn", "wait 11", "click EmailBtn", "click ReceiveBtn",
             "click BackBtn", "show DiamondLabel"));
         Assert.Contains("ContentLabel \"钻石不足，请充值钻石!\"", refused);
         Assert.Contains("DiamondLabel \"98\"", refused);

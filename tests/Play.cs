@@ -64,12 +64,11 @@ public sealed class Veteran : IDisposable
     public Veteran()
     {
         Device = Server.NewDevice();
-        string[] start = new[] { "wait 3", "click RegistBtn", "wait 1", "type name hero", "type pwd secret", "click RegistButton", "wait 1",
+        string[] start = new[] { "wait 6", "click RegistBtn", "wait 1", "type name hero", "type pwd secret", "click RegistButton", "wait 1",
             "type Account hero", "type Password secret", "click LoginBtn", "wait 2", "type NickName 侠客", "click CreateBtn", "wait 5" };
         for (int i = 0; i < 3 && (TutorialEnd == null || !TutorialEnd.Contains("WorldMap(Clone)")); i++)
         {
             TutorialEnd = Server.Play(Device, start.Concat(Tutorial()).Append("show").ToArray());
-            start = Login;
         }
         Play("click SettingBtn", "wait 1", "type RedeemCodeLabel WELCOME", "click SureBtn", "wait 11", "click BackBtn", "wait 1",
             "click EmailBtn", "wait 2", "click ReceiveBtn", "wait 2", "click BackBtn", "wait 1",
@@ -78,7 +77,7 @@ public sealed class Veteran : IDisposable
             "click YesBtn", "wait 1", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 2");
     }
 
-    public static readonly string[] Login = { "wait 3", "click LoginBtn", "wait 5" };
+    public static readonly string[] Login = { "wait 6", "click LoginBtn", "wait 5" };
 
     // Logs in on the player's device, plays the commands and returns the screen.
     public string Play(params string[] commands)

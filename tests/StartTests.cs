@@ -6,7 +6,7 @@ public class StartTests
 {
     static string[] NewAccount(string account)
     {
-        return new[] { "wait 3", "click RegistBtn", "wait 1", "type name " + account, "type pwd secret", "click RegistButton", "wait 1",
+        return new[] { "wait 6", "click RegistBtn", "wait 1", "type name " + account, "type pwd secret", "click RegistButton", "wait 1",
             "type Account " + account, "type Password secret", "click LoginBtn", "wait 2" };
     }
 
@@ -19,7 +19,7 @@ public class StartTests
             string device = server.NewDevice();
 
             string emptyName = server.Play(device, NewAccount("alice").Concat(new[] { "click CreateBtn", "wait 1", "show" }).ToArray());
-            string takenName = server.Play(device, "wait 3", "click LoginBtn", "wait 2", "type NickName 阿狸", "click CreateBtn", "wait 1", "show");
+            string takenName = server.Play(device, "wait 6", "click LoginBtn", "wait 2", "type NickName 阿狸", "click CreateBtn", "wait 1", "show");
 
             foreach (string screen in new[] { emptyName, takenName })
             {

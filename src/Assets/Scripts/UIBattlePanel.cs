@@ -357,6 +357,7 @@ public class UIBattlePanel : ButtonInterface
 				Singleton<PlayerData>.Instance.GetlevelById(StartGameInfo.GetId()).SetIsReceive(1);
 				Singleton<PlayerData>.Instance.AddDaimond(LevelRankList.GetDiamond());
 				Singleton<BatNet>.Instance.SaveLevels();
+				Singleton<BatNet>.Instance.SavePlayerData();
 				LevelRankList.ReceiveBtn.SetActive(false);
 				break;
 		}
