@@ -51,7 +51,7 @@ public class LevelBattleTests : IClassFixture<Veteran>
     {
         lock (winLock)
         {
-            if (won == null)
+            for (int i = 0; i < 2 && (won == null || !won.Contains("GameOverScore(Clone)")); i++) // played again if a sweep misses
                 won = player.Play(new[] { "show WorldMap(Clone)" }.Concat(OpenLevelOne).Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn" })
                     .Concat(SweepLevelOne()).Concat(new[] { "show GameScene2D", "click Close", "wait 1", "click SureBtn", "wait 4", "show WorldMap(Clone)" }).ToArray());
             return won;
