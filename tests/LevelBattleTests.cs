@@ -17,33 +17,28 @@ public class LevelBattleTests : IClassFixture<Veteran>
         this.player = player;
     }
 
-    static readonly string[] OpenLevelOne = { "click BattleBtn", "wait 2", "click Map1", "wait 1", "click Level1", "wait 1" };
-
-    static string[] Walk(int x, string seconds)
-    {
-        return new[] { "drag Joystick " + x + " 0", "wait " + seconds, "click Joystick" };
-    }
+    internal static readonly string[] OpenLevelOne = { "click BattleBtn", "wait 2", "click Map1", "wait 1", "click Level1", "wait 1" };
 
     // Faces one way and strikes three times, then the other way.
     static IEnumerable<string> Strike(int x)
     {
-        var swing = Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.65" }, 3).SelectMany(s => s);
-        return Walk(x, "0.05").Concat(swing).Concat(Walk(-x, "0.05")).Concat(swing);
+        return Veteran.Walk(x, "0.05").Concat(Veteran.Swing(3)).Concat(Veteran.Walk(-x, "0.05")).Concat(Veteran.Swing(3));
     }
 
     // At the field's bottom and again higher up: walks (if walk > 0 s), then strikes both ways.
     static IEnumerable<string> Pass(int x, string walk)
     {
-        var step = walk == null ? new string[0] : Walk(x, walk);
+        var step = walk == null ? new string[0] : Veteran.Walk(x, walk);
         return new[] { "drag Joystick 0 -1", "wait 1", "drag Joystick 0 1", "wait 0.18", "click Joystick" }.Concat(step).Concat(Strike(-x))
             .Concat(new[] { "drag Joystick 0 1", "wait 0.36", "click Joystick" }).Concat(step).Concat(Strike(-x));
     }
 
-    static IEnumerable<string> SweepLevelOne()
+    // Level 1's enemies as they stand, swept from the story's end to the fight's end (also used for a chest won there).
+    internal static IEnumerable<string> SweepLevelOne()
     {
         return new[] { "wait 1" }.Concat(Pass(-1, "3")).Concat(Pass(1, "5")).Concat(Pass(-1, "5")).Concat(Pass(1, "5"))
-            .Concat(Walk(1, "3")).Concat(Walk(1, "5")).Concat(Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4"))
-            .Concat(Walk(1, "5")).Concat(Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4")).Append("wait 6");
+            .Concat(Veteran.Walk(1, "3")).Concat(Veteran.Walk(1, "5")).Concat(Veteran.Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4"))
+            .Concat(Veteran.Walk(1, "5")).Concat(Veteran.Walk(-1, "3.4")).Concat(Pass(-1, null)).Concat(Pass(1, "4")).Append("wait 6");
     }
 
     // Level 1 won once for the class: the map before, the score screen, the map after.

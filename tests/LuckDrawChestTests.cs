@@ -61,31 +61,11 @@ public class LuckDrawChestTests : IClassFixture<Veteran>
         Assert.DoesNotContain("LuckDrawTen(Clone)", screen);
     }
 
-    static IEnumerable<string> Walk(int x, double seconds)
-    {
-        return new[] { "drag Joystick " + x + " 0", "wait " + seconds.ToString(System.Globalization.CultureInfo.InvariantCulture), "click Joystick" };
-    }
-
-    static IEnumerable<string> Strikes(int x)
-    {
-        return Walk(x, 0.05).Concat(Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.65" }, 3).SelectMany(s => s));
-    }
-
-    // Level 1 swept as the battle's enemies stand: at the field's bottom and higher up, walking by x, striking both ways.
-    static IEnumerable<string> Pass(int x, double seconds)
-    {
-        IEnumerable<string> walk = seconds > 0 ? Walk(x, seconds) : new string[0];
-        return new[] { "drag Joystick 0 -1", "wait 1", "drag Joystick 0 1", "wait 0.18", "click Joystick" }.Concat(walk).Concat(Strikes(-x)).Concat(Strikes(x))
-            .Concat(new[] { "drag Joystick 0 1", "wait 0.36", "click Joystick" }).Concat(walk).Concat(Strikes(-x)).Concat(Strikes(x));
-    }
-
     [Fact]
     public void AChestWonInLevelOneOpensForFreeTheFirstTimeAndIsGoneAfterARestart()
     {
-        IEnumerable<string> level = new[] { "click BattleBtn", "wait 2", "click Map1", "wait 1", "click Level1", "wait 1", "click ChallengesBtn", "wait 3", "click SkipBtn", "wait 1" }
-            .Concat(Pass(-1, 3)).Concat(Pass(1, 5)).Concat(Pass(-1, 5)).Concat(Pass(1, 5)).Concat(Walk(1, 3)).Concat(Walk(1, 5)).Concat(Walk(-1, 3.4))
-            .Concat(Pass(-1, 0)).Concat(Pass(1, 4)).Concat(Walk(1, 5)).Concat(Walk(-1, 3.4)).Concat(Pass(-1, 0)).Concat(Pass(1, 4))
-            .Concat(new[] { "wait 6", "click Close", "wait 1", "click SureBtn", "wait 3", "show WorldMap(Clone)/TreasurePanel" });
+        IEnumerable<string> level = LevelBattleTests.OpenLevelOne.Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn" }).Concat(LevelBattleTests.SweepLevelOne())
+            .Concat(new[] { "click Close", "wait 1", "click SureBtn", "wait 3", "show WorldMap(Clone)/TreasurePanel" });
         string screen = player.Play(level.ToArray());
         if (!screen.Contains("白银宝箱"))
         {

@@ -85,12 +85,12 @@ public sealed class Veteran : IDisposable
         return Server.Play(Device, Login.Concat(commands).ToArray());
     }
 
-    static string[] Walk(int x, string seconds)
+    internal static string[] Walk(int x, string seconds)
     {
         return new[] { "drag Joystick " + x + " 0", "wait " + seconds, "click Joystick" };
     }
 
-    static IEnumerable<string> Swing(int times)
+    internal static IEnumerable<string> Swing(int times)
     {
         return Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.65" }, times).SelectMany(s => s);
     }
