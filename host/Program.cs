@@ -109,8 +109,10 @@ public static class Program
             case "quit":
                 return false;
             case "wait":
-                float until = Time.realtimeSinceStartup + float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
-                while (Time.realtimeSinceStartup < until && !Application.Quitting)
+                // wait SECONDS [PATH] — with PATH, no longer than until that object is there (e.g. a fight's result)
+                string[] secondsAndPath = arg.Split(new[] { ' ' }, 2);
+                float until = Time.realtimeSinceStartup + float.Parse(secondsAndPath[0], System.Globalization.CultureInfo.InvariantCulture);
+                while (Time.realtimeSinceStartup < until && !Application.Quitting && !(secondsAndPath.Length > 1 && Lookup(secondsAndPath[1]).Length == 1))
                 {
                     Step();
                 }
@@ -173,6 +175,17 @@ public static class Program
     // A slash path from a root, or a name that is unique among the active objects.
     static GameObject Find(string path)
     {
+        GameObject[] found = Lookup(path);
+        if (found.Length != 1)
+        {
+            Console.WriteLine(found.Length == 0 ? "not found: " + path : "not unique: " + path);
+            return null;
+        }
+        return found[0];
+    }
+
+    static GameObject[] Lookup(string path)
+    {
         GameObject[] found;
         if (path.Contains("/"))
         {
@@ -190,12 +203,7 @@ public static class Program
         {
             found = EngineLoop.AllObjects().Where(g => g.name == path && g.activeInHierarchy).ToArray();
         }
-        if (found.Length != 1)
-        {
-            Console.WriteLine(found.Length == 0 ? "not found: " + path : "not unique: " + path);
-            return null;
-        }
-        return found[0];
+        return found;
     }
 
     static void Show(GameObject g, int depth)

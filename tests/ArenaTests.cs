@@ -23,7 +23,7 @@ public class ArenaTests : IClassFixture<Veteran>
                 "type Account rival", "type Password secret", "click LoginBtn", "wait 2", "type NickName 对手", "click CreateBtn", "wait 5");
             fight = player.Play("click ArenaBtn", "wait 3", "show ArenaPanel(Clone)", "click ArenaPlayer[0]", "wait 1",
                 "click ArenaMercenaryIconBtn[0]", "wait 1", "click MercenarySelectIcon[0]", "wait 1", "click ArenaSkillIconBtn[0]", "wait 1", "click SkillSelectIcon", "wait 1",
-                "click TweenBG", "wait 1", "show ArenaChallengePanel(Clone)", "click ArenaChallengeBtn", "wait 40", "show ArenaGameOverPanel(Clone)", "click SureBtn", "wait 5",
+                "click TweenBG", "wait 1", "show ArenaChallengePanel(Clone)", "click ArenaChallengeBtn", "wait 110 ArenaGameOverPanel(Clone)", "wait 1", "show ArenaGameOverPanel(Clone)", "click SureBtn", "wait 5",
                 "show CountLabel", "click RankingListBtn", "wait 2", "show RankList", "click RecordBtn", "wait 2", "show RecordList");
         }
         return fight;
@@ -56,7 +56,7 @@ public class ArenaTests : IClassFixture<Veteran>
         Fight();
 
         string screen = player.Play("show DiamondLabel", "click ArenaBtn", "wait 3", "click ArenaPlayer[0]", "wait 1", "show Dailog(Clone)", "click YesBtn", "wait 1",
-            "show DiamondLabel", "show ArenaChallengePanel(Clone)", "click ArenaChallengeBtn", "wait 40", "click SureBtn", "wait 5", "click ArenaPlayer[0]", "wait 1",
+            "show DiamondLabel", "show ArenaChallengePanel(Clone)", "click ArenaChallengeBtn", "wait 110 ArenaGameOverPanel(Clone)", "wait 1", "click SureBtn", "wait 5", "click ArenaPlayer[0]", "wait 1",
             "click YesBtn", "wait 1", "show Dailog(Clone)", "click NoBtn", "wait 1", "show DiamondLabel", "click RewardBtn", "wait 2", "show ArenaLabel",
             "click ShopItem[0]", "wait 1", "click BuyBtn", "wait 1", "show Tips(Clone)");
 

@@ -17,7 +17,7 @@ public class LevelBattleTests : IClassFixture<Veteran>
         this.player = player;
     }
 
-    internal static readonly string[] OpenLevelOne = { "click BattleBtn", "wait 2", "click Map1", "wait 1", "click Level1", "wait 1" };
+    internal static readonly string[] OpenLevelOne = { "click BattleBtn", "wait 10 Map1", "wait 1", "click Map1", "wait 10 Level1", "wait 1", "click Level1", "wait 1" };
 
     // Faces one way and strikes three times, then the other way.
     static IEnumerable<string> Strike(int x)
@@ -71,7 +71,8 @@ public class LevelBattleTests : IClassFixture<Veteran>
 
         screen = player.Play(OpenLevelOne.Concat(new[] { "show WorldMap(Clone)" }).ToArray());
 
-        Assert.Contains("Level1 <BattleLevelBtnIcon>\n            NameLabel \"青石镇一\"\n            LevelLabel \"\"\n            MyStars\n              Star1\n              Star2\n              Star3", screen);
+        Assert.Equal("Level1 <BattleLevelBtnIcon>\n            NameLabel \"青石镇一\"\n            LevelLabel \"\"\n            MyStars\n              Star1\n              Star2\n              Star3",
+            Regex.Match(screen, "Level1 <.*(\n.*){6}").Value);
         Assert.Contains("Level2 <BattleLevelBtnIcon>\n", screen);
         Assert.True(Number(screen, "GoldLabel", 0) >= gold + 120);
     }

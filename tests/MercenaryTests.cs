@@ -85,7 +85,7 @@ public class MercenaryTests : IClassFixture<Veteran>
             "click MercenarySkill2", "show MercenarySkillIntroduction"));
         Assert.Contains("TipLabel \"进阶成功\"", screen);
         Assert.Contains("TipLabel \"碎片不足\"", screen);
-        Assert.Contains("AdvancedLabel \"[FF0000]10[-]/30\"", screen);
+        Assert.Matches("AdvancedLabel \"\\[FF0000\\]\\d+\\[-\\]/30\"", screen);   // short of the next star (more if the shop test bought its chips)
         Assert.Contains("name \"猛击\"", screen);
 
         string restart = player.Play("click MercenaryBtn", "wait 2", "show WorldMap(Clone)/UI Root/MercenaryPanel(Clone)/Team/Mercenary1");

@@ -77,7 +77,7 @@ public sealed class Veteran : IDisposable
             "click YesBtn", "wait 1", "click UpgradeBtn", "wait 1", "click OkBtn", "wait 2");
     }
 
-    public static readonly string[] Login = { "wait 6", "click LoginBtn", "wait 5" };
+    public static readonly string[] Login = { "wait 6", "click LoginBtn", "wait 30 BattleBtn", "wait 3" };
 
     // Logs in on the player's device, plays the commands and returns the screen.
     public string Play(params string[] commands)
