@@ -1,8 +1,3 @@
-using System;
-using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
-using System.Threading.Tasks;
 using Xunit;
 
 // Job 3: a chat line is sent through the chat room and comes back into the chat panel with the sender's name; the
@@ -46,14 +41,9 @@ public class ChatTests : IClassFixture<Veteran>
     }
 
     [Fact]
-    public async Task ABroadcastSentToTheServerScrollsOnTheMap()
+    public void ABroadcastSentToTheServerScrollsOnTheMap()
     {
-        string order = "{\"eventname\":\"sendBroadcast\",\"args\":{\"content\":\"恭喜玩家 路人 获得装备龙鳞戒指\",\"svrId\":\"1\"}}";
-        using (HttpClient http = new HttpClient())
-        {
-            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["d"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(order)) });
-            (await http.PostAsync(player.Server.Url, form)).EnsureSuccessStatusCode();
-        }
+        player.Server.Order("{\"eventname\":\"sendBroadcast\",\"args\":{\"content\":\"恭喜玩家 路人 获得装备龙鳞戒指\",\"svrId\":\"1\"}}");
 
         string screen = player.Play("wait 10", "show BroadcastRoot");
 

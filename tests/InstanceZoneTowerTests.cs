@@ -15,25 +15,20 @@ public class InstanceZoneTowerTests : IClassFixture<Veteran>
         this.player = player;
     }
 
-    static string[] Walk(int x, int y, string seconds)
-    {
-        return new[] { "drag Joystick " + x + " " + y, "wait " + seconds, "click Joystick" };
-    }
-
     // The enemies stand off both edges of the screen: strike from each edge back towards the middle, on three rows.
     static IEnumerable<string> Fight()
     {
         IEnumerable<string> row = new string[0];
         foreach (int side in new[] { -1, 1 })
         {
-            row = row.Concat(Walk(side, 0, "2.6"));
+            row = row.Concat(Veteran.Walk(side, 0, "2.6"));
             for (int i = 0; i < 5; i++)
             {
-                row = row.Concat(new[] { "click BtnAtk", "wait 0.65", "click BtnAtk", "wait 0.65" }).Concat(Walk(-side, 0, "0.07"));
+                row = row.Concat(Veteran.Swing(2)).Concat(Veteran.Walk(-side, 0, "0.07"));
             }
         }
-        return new[] { "wait 3" }.Concat(Walk(0, -1, "1")).Concat(Walk(0, 1, "0.25")).Concat(row).Concat(Walk(0, 1, "0.45")).Concat(row)
-            .Concat(Walk(0, -1, "0.22")).Concat(row).Append("wait 6");
+        return new[] { "wait 3" }.Concat(Veteran.Walk(0, -1, "1")).Concat(Veteran.Walk(0, 1, "0.25")).Concat(row).Concat(Veteran.Walk(0, 1, "0.45")).Concat(row)
+            .Concat(Veteran.Walk(0, -1, "0.22")).Concat(row).Append("wait 6");
     }
 
     static IEnumerable<string> Try(string maps)

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using Microsoft.AspNetCore.Builder;
 
 // The game run from its start as a player runs it: the server stand-in on a free loopback port, and the host
@@ -41,6 +43,17 @@ public sealed class Server : IDisposable
             host.WaitForExit();
             Log = error.Result;
             return screen;
+        }
+    }
+
+    // An order (its JSON) posted to the server as the game posts it; the answer's JSON as the game reads it.
+    public string Order(string json)
+    {
+        using (HttpClient http = new HttpClient())
+        {
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["d"] = Convert.ToBase64String(Encoding.UTF8.GetBytes(json)) });
+            HttpResponseMessage answer = http.PostAsync(Url, form).Result.EnsureSuccessStatusCode();
+            return Encoding.UTF8.GetString(Convert.FromBase64String(answer.Content.ReadAsStringAsync().Result));
         }
     }
 
@@ -87,7 +100,12 @@ public sealed class Veteran : IDisposable
 
     internal static string[] Walk(int x, string seconds)
     {
-        return new[] { "drag Joystick " + x + " 0", "wait " + seconds, "click Joystick" };
+        return Walk(x, 0, seconds);
+    }
+
+    internal static string[] Walk(int x, int y, string seconds)
+    {
+        return new[] { "drag Joystick " + x + " " + y, "wait " + seconds, "click Joystick" };
     }
 
     internal static IEnumerable<string> Swing(int times)

@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Net.Http;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -19,7 +17,7 @@ public class WorldBossTests : IClassFixture<Veteran>
     // Walks to the right and strikes both ways, three times over (the boss comes from the right).
     static string[] Fight()
     {
-        string[] walk = { "drag Joystick 1 0", "wait 1.5", "click Joystick" }, turn = { "drag Joystick -1 0", "wait 0.05", "click Joystick" };
+        string[] walk = Veteran.Walk(1, "1.5"), turn = Veteran.Walk(-1, "0.05");
         string[] swing = Enumerable.Repeat(new[] { "click BtnAtk", "wait 0.6" }, 6).SelectMany(s => s).ToArray();
         return Enumerable.Repeat(walk.Concat(swing).Concat(turn).Concat(swing), 3).SelectMany(s => s).ToArray();
     }
@@ -27,12 +25,7 @@ public class WorldBossTests : IClassFixture<Veteran>
     // The boss as the server keeps it (the order the boss panel sends), as the game reads it.
     JsonNode Boss()
     {
-        string order = System.Convert.ToBase64String(Encoding.UTF8.GetBytes("{\"eventname\":\"reqBossInfo\",\"args\":{\"svrId\":\"1\"}}"));
-        using (HttpClient http = new HttpClient())
-        {
-            string answer = http.PostAsync(player.Server.Url, new FormUrlEncodedContent(new[] { new System.Collections.Generic.KeyValuePair<string, string>("d", order) })).Result.Content.ReadAsStringAsync().Result;
-            return JsonNode.Parse(Encoding.UTF8.GetString(System.Convert.FromBase64String(answer)))["args"];
-        }
+        return JsonNode.Parse(player.Server.Order("{\"eventname\":\"reqBossInfo\",\"args\":{\"svrId\":\"1\"}}"))["args"];
     }
 
     [Fact]
