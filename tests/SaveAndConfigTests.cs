@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -30,21 +28,10 @@ public class SaveAndConfigTests
     {
         string table = "[{\"_id\":1,\"LV\":1,\"Name\":\"初入江湖\",\"EXP\":100,\"LockTime\":1.5},{\"_id\":2,\"LV\":2,\"EXP\":250}]";
 
-        Dictionary<int, ConfigBase> rows = ConfigBase.GetConfigListFormData<ForceConfig>(EncryptAsTheServerDoes(table));
+        Dictionary<int, ConfigBase> rows = ConfigBase.GetConfigListFormData<ForceConfig>(GameServer.ConfigFiles.Encrypt(table));
 
         ForceConfig first = (ForceConfig)rows[1], second = (ForceConfig)rows[2];
         Assert.Equal(("初入江湖", 100, 1.5f), (first.Name, first.EXP, first.LockTime));
         Assert.Equal((2, 250, ""), (second.LV, second.EXP, second.Name));
-    }
-
-    // DES in CBC mode, key and IV "SHJGAME!", as Utils.DecryptDES reads it.
-    static string EncryptAsTheServerDoes(string text)
-    {
-        using (DES des = DES.Create())
-        {
-            des.Key = des.IV = Encoding.UTF8.GetBytes("SHJGAME!");
-            byte[] plain = Encoding.UTF8.GetBytes(text);
-            return Convert.ToBase64String(des.CreateEncryptor().TransformFinalBlock(plain, 0, plain.Length));
-        }
     }
 }

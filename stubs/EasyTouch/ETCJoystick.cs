@@ -1,11 +1,14 @@
 // Stand-in for EasyTouch Controls' ETCJoystick: an on-screen stick whose position the host sets, as a player moves it.
 using UnityEngine;
+using UnityEngine.Events;
 
 public class ETCJoystick : MonoBehaviour
 {
     public bool activated = true;
     public string horizontalAxisName = "Horizontal";
     public string verticalAxisName = "Vertical";
+    // Called when the stick starts to move (set up in a view, as in the editor).
+    public UnityEvent onMoveStart = new UnityEvent();
 
     private Vector2 axis;
 
@@ -22,7 +25,12 @@ public class ETCJoystick : MonoBehaviour
         {
             return;
         }
+        bool starts = axis == Vector2.zero && value != Vector2.zero;
         axis = value.magnitude > 1f ? value.normalized : value;
+        if (starts)
+        {
+            onMoveStart.Invoke();
+        }
     }
 
     // The player lets go of the stick.
