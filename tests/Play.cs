@@ -6,6 +6,8 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Microsoft.AspNetCore.Builder;
+using Xunit.Abstractions;
+using Xunit.Sdk;
 
 // The game run from its start as a player runs it: the server stand-in on a free loopback port, and the host
 // program playing a script of commands on a device (its own data folder). What the host prints is the screen.
@@ -136,5 +138,14 @@ public sealed class Veteran : IDisposable
     public void Dispose()
     {
         Server.Dispose();
+    }
+}
+
+// Runs a class's tests in the order of their names, where a later one changes what the others need.
+public sealed class ByName : ITestCaseOrderer
+{
+    public IEnumerable<TTestCase> OrderTestCases<TTestCase>(IEnumerable<TTestCase> testCases) where TTestCase : ITestCase
+    {
+        return testCases.OrderBy(t => t.TestMethod.Method.Name);
     }
 }

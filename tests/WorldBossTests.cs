@@ -1,10 +1,13 @@
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xunit;
 
 // Job 12: the world boss: attack it (the server keeps its HP and the damage ranks), the rank list and rewards,
-// inspire and revive for diamonds.
+// inspire and revive for diamonds; the entry refused once the boss is killed. The tests run in the order of their
+// names: the last kills the boss, which then stays away for the hour.
+[TestCaseOrderer("ByName", "Tests")]
 public class WorldBossTests : IClassFixture<Veteran>
 {
     readonly Veteran player;
@@ -63,5 +66,26 @@ public class WorldBossTests : IClassFixture<Veteran>
         string again = player.Play("show DiamondLabel", "click WorldBossBtn", "wait 5", "show ReliveTime", "wait 60");
         Assert.StartsWith("DiamondLabel \"18\"", again);
         Assert.Contains("ReliveTime \"00:00:", again);
+    }
+
+    // Fought, left, and the boss killed by another player meanwhile (the next comes in an hour): the next entry is
+    // refused, and the game's timers run on (the free silver draw's count-down).
+    [Fact]
+    public async Task TheNextEntryAfterTheBossIsKilledIsRefusedAndTheTimersRunOn()
+    {
+        long chp = (long)Boss()["chp"];
+        string draws = "show WorldMap(Clone)/UI Root/LuckDraw(Clone)";
+        Task<string> play = Task.Run(() => player.Play(new[] { "click WorldBossBtn", "wait 5", "click DekaronBtn", "wait 3" }.Concat(Fight())
+            .Concat(new[] { "click PauseBtn", "wait 1", "click BackBtn", "wait 1", "click YesBtn", "wait 20", "click WorldBossBtn", "wait 1", "show Tips(Clone)",
+                "wait 3", "click LuckDrawBtn", "wait 2", "click freeGoldBtn", "wait 2", "click SureBtn", "wait 1", draws, "wait 3", draws }).ToArray()));
+        while (!play.IsCompleted && (long)Boss()["chp"] == chp)   // the player's blows have reached the server
+            await Task.Delay(500);
+        player.Server.Order("{\"eventname\":\"attackBoss\",\"args\":{\"svrId\":\"1\",\"pid\":\"other\",\"nickName\":\"路人\",\"attack\":100000000}}");
+        string screen = await play;
+
+        Assert.Contains("TipLabel \"世界BOSS尚未出现，请稍后再来\"", screen);
+        var left = Regex.Matches(screen, "TimeLabel \"(\\d\\d):(\\d\\d):(\\d\\d)后免费\"").Select(m => int.Parse(m.Groups[1].Value) * 3600 + int.Parse(m.Groups[2].Value) * 60 + int.Parse(m.Groups[3].Value)).ToList();
+        Assert.Equal(2, left.Count);
+        Assert.InRange(left[0] - left[1], 2, 4);
     }
 }

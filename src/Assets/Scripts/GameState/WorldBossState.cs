@@ -30,6 +30,8 @@ public class WorldBossState : FSMState
             UILoading.LoadingTo("GameSceneBoss", 0);
             return;
         }
+        // 进不去：没有在打的BOSS了，计时器也不再给它上报伤害
+        Singleton<PlayerData>.Instance.isAtkBoss = false;
         Singleton<PlayerData>.Instance.boss = null;
         TipTools.ShowTip(reason == "DEAD" ? "世界BOSS已被击杀，请等待下一次挑战" : "世界BOSS尚未出现，请稍后再来", 2);
         ProcBack();
