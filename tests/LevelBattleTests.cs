@@ -4,8 +4,9 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 4: the level battle. Level 1 of the battle map is played to a win (stars, rewards, saved) and to a loss (time
-// runs out); a cleared level is swept; entering or sweeping with too little energy is refused.
+// Job 4: the level battle. Level 1 of the battle map is played to a win (stars, rewards, saved) and to a loss (the
+// enemies strike the player down) and a revival; a cleared level is swept; entering or sweeping with too little energy
+// is refused.
 public class LevelBattleTests : IClassFixture<Veteran>
 {
     readonly Veteran player;
@@ -78,18 +79,29 @@ public class LevelBattleTests : IClassFixture<Veteran>
     }
 
     [Fact]
-    public void ALossAndSweepsSpendEnergyUntilEnteringOrSweepingIsRefused()
+    public void ALossByDeathARevivalAndSweepsSpendEnergyUntilEnteringOrSweepingIsRefused()
     {
         Win();
-        string screen = player.Play(OpenLevelOne.Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn", "wait 185", "show GameScene2D", "wait 3", "click SureBtn", "wait 4", "show WorldMap(Clone)" }).ToArray());
+        // Standing still, the player is struck down by the enemies before the time is up; the free revival brings back
+        // full health, and the level is left from the pause panel.
+        string screen = player.Play(OpenLevelOne.Concat(new[] { "click ChallengesBtn", "wait 3", "click SkipBtn", "wait 30", "show HPLabel", "wait 150 GameLose(Clone)",
+            "wait 3", "show GameScene2D", "click ReviveBtn", "wait 1", "show HPLabel", "click PauseBtn", "wait 1", "click ExitLevelBtn", "wait 4", "show WorldMap(Clone)" }).ToArray());
 
+        var health = Regex.Matches(screen, "HPLabel \"\\[FF7900\\](\\d+)\\[-\\]/(\\d+)\"").Select(m => (int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value))).ToList();
+        Assert.Equal(3, health.Count);
+        Assert.InRange(health[0].Item1, 1, health[0].Item2 - 1);
+        Assert.Equal((0, health[0].Item2), health[1]);
+        Assert.Equal((health[0].Item2, health[0].Item2), health[2]);
         Assert.Contains("GameLose(Clone)", screen);
+        Assert.DoesNotContain("MapTimeLabel \"第1-1关  00:00:00\"", screen);
         Assert.DoesNotContain("GameOverScore(Clone)", screen);
         Assert.Contains("    BattlePanel(Clone)", screen);
 
-        // The day's sweep tickets from the daily task, then one sweep after another until the energy is short.
+        // The day's sweep tickets from the daily task (listed after the energy task at 12 to 14 and 18 to 20 o'clock, the
+        // server's time), then one sweep after another until the energy is short.
+        int hour = DateTime.UtcNow.AddHours(8).Hour, tickets = hour == 12 || hour == 13 || hour == 18 || hour == 19 ? 1 : 0;
         var sweeps = Enumerable.Repeat(new[] { "click ThreeStarsBtn", "wait 0.5", "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/mopup/SureBtn", "wait 0.5" }, 20).SelectMany(s => s);
-        screen = player.Play(new[] { "click TaskBtn", "wait 2", "click DoneBtn", "wait 1", "click WorldMap(Clone)/UI Root/TaskPanel(Clone)/BackBtn", "wait 1" }
+        screen = player.Play(new[] { "click TaskBtn", "wait 2", "click DoneBtn[" + tickets + "]", "wait 1", "click WorldMap(Clone)/UI Root/TaskPanel(Clone)/BackBtn", "wait 1" }
             .Concat(OpenLevelOne).Concat(new[] { "show WorldMap(Clone)", "click ThreeStarsBtn", "wait 0.5", "show WorldMap(Clone)", "click WorldMap(Clone)/UI Root/BattlePanel(Clone)/mopup/SureBtn", "wait 0.5" })
             .Concat(sweeps).Concat(new[] { "show WorldMap(Clone)", "click ChallengesBtn", "wait 0.5", "show" }).ToArray());
 

@@ -263,7 +263,6 @@ public class ControllerBase : MonoBehaviour, IStateChange
     {
         animator = GetComponent<Animator>();
         sAnimator = GetComponent<SkeletonAnimator>();
-        if (GetComponent<FightTree>() == null) gameObject.AddComponent<FightTree>();
     }
 
     // Use this for initialization

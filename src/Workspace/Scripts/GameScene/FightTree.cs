@@ -1,4 +1,5 @@
-// 战斗行为树：角色的 BehaviorTree 运行时（自动战斗、佣兵、竞技场对手），每帧按控制器的 AI 接口行动：找目标、走到攻击位置、面向目标、出手。
+// 战斗行为树：角色视图上挂在 BehaviorTree 旁边，树开着（EnableBehavior）时每帧按控制器的 AI 接口行动：找目标、巡逻、
+// 佣兵跟着主角、走到攻击位置、面向目标、出手；树收到 OnHurt 事件时播放受击、倒地、击飞、眩晕、格挡、死亡的动作。
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
@@ -15,25 +16,53 @@ public class FightTree : MonoBehaviour
     /// 出手后等待的时间（控制器的攻击间隔）
     /// </summary>
     private float waitTime;
+    /// <summary>
+    /// 正走向巡逻点
+    /// </summary>
+    private bool patrolling;
 
     void Awake()
     {
         ctrl = GetComponent<ControllerBase>();
         tree = GetComponent<Behavior>();
+        tree.RegisterEvent("OnHurt", OnHurt);
+    }
+
+    // 受击的种类（TaskTriggerType）决定播放的动作，没有说明的按普通受击
+    private void OnHurt(object type)
+    {
+        switch (type is TaskTriggerType ? (TaskTriggerType)type : TaskTriggerType.Back)
+        {
+            case TaskTriggerType.Back:
+                ctrl.animator.SetTrigger("Hurt");
+                break;
+            case TaskTriggerType.Down:
+                ctrl.animator.SetTrigger("Down");
+                break;
+            case TaskTriggerType.Fly:
+                ctrl.animator.SetTrigger("Fly");
+                break;
+            case TaskTriggerType.Vertigo:
+                ctrl.animator.SetTrigger("Vertigo");
+                break;
+            case TaskTriggerType.Block:
+                ctrl.animator.SetTrigger("Block");
+                break;
+            case TaskTriggerType.Die:
+                ctrl.animator.SetTrigger("Die");
+                break;
+        }
+        ctrl.animator.SetBool(KeyRun, false);
+        patrolling = false;
     }
 
     void Update()
     {
-        if (tree == null)
-        {
-            tree = GetComponent<Behavior>();
-        }
-        // 竞技场和世界BOSS的角色由这棵树驱动（关卡里的行为树由关卡战斗自己处理）
-        if (tree == null || tree.ExecutionStatus != TaskStatus.Running || Singleton<GameManager>.Instance.GameType != GameManager.EGameType.PK && Singleton<GameManager>.Instance.GameType != GameManager.EGameType.WorldBoss)
+        if (tree.ExecutionStatus != TaskStatus.Running || ctrl.AttrInfo == null)
         {
             return;
         }
-        if (ctrl.isDie || Singleton<GameManager>.Instance.isPause || ctrl.AttrInfo == null)
+        if (ctrl.isDie || Singleton<GameManager>.Instance.isPause)
         {
             Stop();
             return;
@@ -51,8 +80,40 @@ public class FightTree : MonoBehaviour
             return;
         }
         ctrl.SetTarget();
+        ControllerEnemy enemy = ctrl as ControllerEnemy;
+        if (enemy != null && (patrolling || ctrl.isNeedPatrol()))
+        {
+            // 巡逻：走到巡逻点再说
+            if (!patrolling)
+            {
+                enemy.ChoosePatrolWanderPos();
+                patrolling = true;
+            }
+            if (enemy.AtWander())
+            {
+                patrolling = false;
+                Stop();
+                return;
+            }
+            RunToWanderPos();
+            return;
+        }
         if (!ctrl.isTargetEnable())
         {
+            ControllerBase player = Singleton<GameManager>.Instance.PlayerCtrl;
+            if (enemy != null && enemy.MonType == ControllerEnemy.EType.Mer && player != null && player.Group == ctrl.Group && !player.isDie)
+            {
+                // 没有敌人的佣兵跟在主角身边
+                if (enemy.isWanderOutFollowDis())
+                {
+                    enemy.ChoosePatrolWanderPos();
+                }
+                if (!enemy.AtWander())
+                {
+                    RunToWanderPos();
+                    return;
+                }
+            }
             Stop();
             return;
         }
@@ -68,6 +129,11 @@ public class FightTree : MonoBehaviour
         {
             ctrl.ChooseAtkPos();
         }
+        RunToWanderPos();
+    }
+
+    private void RunToWanderPos()
+    {
         ctrl.LookAtWanderPos();
         ctrl.MoveToWanderPos();
         ctrl.animator.SetBool(KeyRun, true);
