@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -84,7 +85,7 @@ public class WorldBossTests : IClassFixture<Veteran>
         string screen = await play;
 
         Assert.Contains("TipLabel \"世界BOSS尚未出现，请稍后再来\"", screen);
-        var left = Regex.Matches(screen, "TimeLabel \"(\\d\\d):(\\d\\d):(\\d\\d)后免费\"").Select(m => int.Parse(m.Groups[1].Value) * 3600 + int.Parse(m.Groups[2].Value) * 60 + int.Parse(m.Groups[3].Value)).ToList();
+        var left = Regex.Matches(screen, "TimeLabel \"(\\d\\d:\\d\\d:\\d\\d)后免费\"").Select(m => TimeSpan.Parse(m.Groups[1].Value).TotalSeconds).ToList();
         Assert.Equal(2, left.Count);
         Assert.InRange(left[0] - left[1], 2, 4);
     }

@@ -31,26 +31,11 @@ public class FightTree : MonoBehaviour
     // 受击的种类（TaskTriggerType）决定播放的动作，没有说明的按普通受击
     private void OnHurt(object type)
     {
-        switch (type is TaskTriggerType ? (TaskTriggerType)type : TaskTriggerType.Back)
+        TaskTriggerType kind = type is TaskTriggerType ? (TaskTriggerType)type : TaskTriggerType.Back;
+        if (kind != TaskTriggerType.Idle)
         {
-            case TaskTriggerType.Back:
-                ctrl.animator.SetTrigger("Hurt");
-                break;
-            case TaskTriggerType.Down:
-                ctrl.animator.SetTrigger("Down");
-                break;
-            case TaskTriggerType.Fly:
-                ctrl.animator.SetTrigger("Fly");
-                break;
-            case TaskTriggerType.Vertigo:
-                ctrl.animator.SetTrigger("Vertigo");
-                break;
-            case TaskTriggerType.Block:
-                ctrl.animator.SetTrigger("Block");
-                break;
-            case TaskTriggerType.Die:
-                ctrl.animator.SetTrigger("Die");
-                break;
+            // 动作的名字就是种类的名字，普通受击（Back）是 Hurt
+            ctrl.animator.SetTrigger(kind == TaskTriggerType.Back ? "Hurt" : kind.ToString());
         }
         ctrl.animator.SetBool(KeyRun, false);
         patrolling = false;
