@@ -114,7 +114,10 @@ public class GameBossHP : ButtonInterface {
 
         if (HPList[0] <= 0)
         {
-            HPList[1] += HPList[0];
+            if (HPList.Count > 1)
+            {
+                HPList[1] += HPList[0];
+            }
             colorCount++;
 
             SetHpSprite();
@@ -127,14 +130,14 @@ public class GameBossHP : ButtonInterface {
     {
         if (colorCount % 2 == 1)
         {
-            HP1.width = oneHP;
+            HP1.width = hpWidth;
             HP1.color = Utils.ParseColorType(colors[colorCount % 3]);
             HP1.depth = oldHP2Depth;
             HP2.depth = oldHP1Depth;
         }
         else
         {
-            HP2.width = oneHP;
+            HP2.width = hpWidth;
             HP2.color = Utils.ParseColorType(colors[colorCount % 3]);
             HP1.depth = oldHP1Depth;
             HP2.depth = oldHP2Depth;
