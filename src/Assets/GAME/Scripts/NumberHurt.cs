@@ -35,6 +35,7 @@ public class NumberHurt : MonoBehaviour
                 if (isCrit)
                 {
                     Numbers[i].material.color = Color.red;
+                    Crit.gameObject.SetActive(true);
                     Numbers[i].sortingOrder = 4;
                 } else if (isKnight)
                 {
