@@ -292,7 +292,7 @@ public class LuckDrawInfo
 					tempCompare = distributedList [i].tempDaimondTenWeight;
 			}
 			if (drawResult == tempCompare) {
-				sequence = i;
+				sequence = i + 1;
 				break;
 			}
         }
@@ -311,7 +311,7 @@ public class LuckDrawInfo
 						tempCompare = distributedList [i].tempDaimondTenWeight;
 				}
 				if (tempCompare > drawResult) {
-					sequence = i - 1;
+					sequence = i;
 					break;
 				}
 			}
