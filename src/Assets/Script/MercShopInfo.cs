@@ -155,21 +155,21 @@ public class MercShopInfo
 			}
 			switch (result) {
 			case 0:
-				int bRand = UnityEngine.Random.Range (0, bossList.Count - 1);
+				int bRand = UnityEngine.Random.Range (0, bossList.Count);
 				MercenaryConfig bossConfig = bossList [bRand];
 					bossList.RemoveAt (bRand);
 					mers.Add (bossConfig._id);
 				break;
 				
 			case 1:
-				int wRand = UnityEngine.Random.Range (0, warcraftList.Count - 1);
+				int wRand = UnityEngine.Random.Range (0, warcraftList.Count);
 				MercenaryConfig warCfonfig = warcraftList [wRand];
 					warcraftList.RemoveAt (wRand);
 					mers.Add (warCfonfig._id);
 				break;
 				
 			case 2:
-				int nRand = UnityEngine.Random.Range (0, normerList.Count - 1);
+				int nRand = UnityEngine.Random.Range (0, normerList.Count);
 				MercenaryConfig normer = normerList [nRand];
 					normerList.RemoveAt (nRand);
 					mers.Add (normer._id);
