@@ -460,6 +460,7 @@ public class UIEquipPanel : ButtonInterface
                 Singleton<BatNet>.Instance.SaveEquip();
                 break;
             case "StrengthenBtn":
+                if (currentEquip == null) break;
                 if (isGuide)
                 {
                     NoviceGuide.ClearHightLight();
@@ -476,6 +477,7 @@ public class UIEquipPanel : ButtonInterface
                 }
                 break;
             case "AdvancedBtn":
+                if (currentEquip == null) break;
                 if (isGuide)
                 {
                     NoviceGuide.ClearHightLight();
@@ -515,6 +517,7 @@ public class UIEquipPanel : ButtonInterface
                 ChooseEquip(n.GetComponent<EquipmentItem>());
                 break;
             case "UseBtn":
+                if (currentEquip == null) break;
                 if (isUseGuide)
                 {
                     UseEquipEndNoviceGuide();
@@ -585,6 +588,7 @@ public class UIEquipPanel : ButtonInterface
                 TipPanel2.SetActive(false);
                 break;
             case "SuitShowBtn":
+                if (currentEquip == null) break;
                 SuitPanel.gameObject.SetActive(true);
                 SuitPanel.ShowSuit(currentEquip.GetInfo());
                 break;
