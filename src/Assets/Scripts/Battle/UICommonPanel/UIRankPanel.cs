@@ -92,7 +92,7 @@ public class UIRankPanel : ButtonInterface
         }
         for (int i = 0; i < currents.Length; i++)
         {
-
+            int before = mlist.Count;
             for (int j = 0; j < nLists.Count; j++)
             {
                 if (currents[i] == 0)
@@ -105,6 +105,7 @@ public class UIRankPanel : ButtonInterface
                     mlist.Add(new MercenarInfo(nLists[j]));
                 }
             }
+            if (mlist.Count == before) mlist.Add(null);
         }
         return mlist;
     }
