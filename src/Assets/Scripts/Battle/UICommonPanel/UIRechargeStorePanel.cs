@@ -35,7 +35,6 @@ public class UIRechargeStorePanel : ButtonInterface
         //增加一次判断。0位的充值不针对于这个。
         if (Singleton<PlayerData>.Instance.GetFirstPay(index) && index != 0)
         {
-            Singleton<PlayerData>.Instance.SetFirstPay(index);
             size += pays[index].FirstDonateDia;
         }
         payIndex = index;
