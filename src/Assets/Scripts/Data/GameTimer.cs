@@ -10,7 +10,7 @@ public class GameTimer
     }
     public static void SynTime(long l)
     {
-        timeDif = GameTimer.getTime() - l;
+        timeDif = GameTimer.getTime() + timeDif - l;
     }
     public static System.DateTime GetServerDataTime() {
         return CreateServerDataTime(GameTimer.getTime());
