@@ -121,6 +121,10 @@ public class GameMainThread : MonoBehaviour
         {
             Singleton<BatNet>.Instance.GetSeverTimeStamp(DefaultTimeStamp);
         }
+        else
+        {
+            Invoke("GetSeverTime", timeInterval);
+        }
     }
 
     List<long> times;
