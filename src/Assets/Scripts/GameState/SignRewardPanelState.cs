@@ -59,6 +59,7 @@ public class SignRewardPanelState : FSMState
         else
         {
             Debug.LogError("签到数据返回失败");
+            ProcBack();
         }
     }
 }
