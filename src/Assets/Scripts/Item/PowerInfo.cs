@@ -94,7 +94,7 @@ public class PowerInfo : BaseInfo
     public int GetMaxPower()
     {
         int max = GameConfig.DEFUALT_POWER;
-        for (int i = 0; i < Singleton<PlayerData>.Instance.GetVip(); i++)
+        for (int i = 0; i <= Singleton<PlayerData>.Instance.GetVip(); i++)
         {
             VipConfig config = GameDB.GetVipConfig(i);
             if (config.addType2 == 6)
