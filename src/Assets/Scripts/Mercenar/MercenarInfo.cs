@@ -255,7 +255,7 @@ public class MercenarInfo : BaseInfo
             ngold += GetConfig().GetLevupNeedGold(i);
             if (ngold > min)
             {
-                lv = i - 1;
+                lv = i;
                 break;
             }
         }
