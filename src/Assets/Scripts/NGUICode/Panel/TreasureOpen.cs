@@ -60,14 +60,17 @@ public class TreasureOpen : ButtonInterface
     }
 
     List<ChestConfig>[] chestList;
+    List<int>[] chestWeight;
     int[] totalWeight;
 
     void InitBoxWeigth()
     {
         chestList = new List<ChestConfig>[GameConfig.MAX_CHESTBOX];
+        chestWeight = new List<int>[GameConfig.MAX_CHESTBOX];
         for (int i = 0; i < chestList.Length; i++)
         {
             chestList[i] = new List<ChestConfig>();
+            chestWeight[i] = new List<int>();
         }
 
         totalWeight = new int[GameConfig.MAX_CHESTBOX];
@@ -84,6 +87,7 @@ public class TreasureOpen : ButtonInterface
                     totalWeight[0] += GameDB.GetChestConfigs()[i].CompId1;
                     GameDB.GetChestConfigs()[i].tempWeight = totalWeight[0];
                     chestList[0].Add(GameDB.GetChestConfigs()[i]);
+                    chestWeight[0].Add(totalWeight[0]);
                 }
 
                 if (GameDB.GetChestConfigs()[i].CompId2 != 0)
@@ -91,6 +95,7 @@ public class TreasureOpen : ButtonInterface
                     totalWeight[1] += GameDB.GetChestConfigs()[i].CompId2;
                     GameDB.GetChestConfigs()[i].tempWeight = totalWeight[1];
                     chestList[1].Add(GameDB.GetChestConfigs()[i]);
+                    chestWeight[1].Add(totalWeight[1]);
                 }
 
                 if (GameDB.GetChestConfigs()[i].CompId3 != 0)
@@ -98,6 +103,7 @@ public class TreasureOpen : ButtonInterface
                     totalWeight[2] += GameDB.GetChestConfigs()[i].CompId3;
                     GameDB.GetChestConfigs()[i].tempWeight = totalWeight[2];
                     chestList[2].Add(GameDB.GetChestConfigs()[i]);
+                    chestWeight[2].Add(totalWeight[2]);
                 }
             }
         }
@@ -117,8 +123,8 @@ public class TreasureOpen : ButtonInterface
 
         for (int i = 0; i < listId.Count; i++)
         {
-            int weight = listId[i].tempWeight;
-            if (randResult == weight)
+            int weight = chestWeight[type - 1][i];
+            if (randResult < weight)
             {
                 resultIndex = i;
                 break;
@@ -129,10 +135,10 @@ public class TreasureOpen : ButtonInterface
         {
             for (int i = 0; i < listId.Count; i++)
             {
-                int weight = listId[i].tempWeight;
+                int weight = chestWeight[type - 1][i];
                 if (weight > randResult)
                 {
-                    resultIndex = i - 1;
+                    resultIndex = i;
                     break;
                 }
             }
