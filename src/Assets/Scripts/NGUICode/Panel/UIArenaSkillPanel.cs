@@ -68,7 +68,8 @@ public class UIArenaSkillPanel : ButtonInterface
 			obj.name = "ArenaSkillItem";
 			skills[i] = obj;
 		}
-		skills [0].transform.localScale = new Vector3 (1.5f, 1.5f, 1.5f);
+		if (skills.Length > 0)
+			skills [0].transform.localScale = new Vector3 (1.5f, 1.5f, 1.5f);
 		skillIndex = 0;
 		oldSkillIndex = -1;
 		MoveSkills();
@@ -171,7 +172,7 @@ public class UIArenaSkillPanel : ButtonInterface
 	}
 	void MoveSkills()
 	{
-		if(oldSkillIndex==skillIndex)
+		if(oldSkillIndex==skillIndex || skills.Length==0)
 		{
 			return;
 		}
