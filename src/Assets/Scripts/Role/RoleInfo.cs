@@ -13,6 +13,8 @@ public class RoleInfo : BaseInfo
 
     private Action lvBack;
 
+    private bool lvRetried;
+
     private List<RoleASkillConfig> atkConfigList;
 
     private List<StateConfig> states;
@@ -55,6 +57,7 @@ public class RoleInfo : BaseInfo
     public void SetAddLv(Action addLvBack)
     {
         lvBack = addLvBack;
+        lvRetried = false;
         Singleton<BatNet>.Instance.UpLv(UpLvBack);
     }
 
@@ -73,7 +76,11 @@ public class RoleInfo : BaseInfo
             lvBack();
             return;
         }
-        Singleton<BatNet>.Instance.UpLv(UpLvBack);
+        if (!lvRetried)
+        {
+            lvRetried = true;
+            Singleton<BatNet>.Instance.UpLv(UpLvBack);
+        }
         return;
     }
 
