@@ -611,6 +611,11 @@ namespace UnityEngine
             return Clamp(value, 0f, 1f);
         }
 
+        public static int Min(int a, int b)
+        {
+            return a < b ? a : b;
+        }
+
         public static float Lerp(float a, float b, float t)
         {
             return a + (b - a) * Clamp01(t);

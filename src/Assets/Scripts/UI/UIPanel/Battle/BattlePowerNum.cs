@@ -50,7 +50,7 @@ public class BattlePowerNum : MonoBehaviour
                 Nums[i].spriteName = "noImage";
 			}
 		}
-        Arrow.transform.SetParent(Nums[str.Length].transform, false);
+        Arrow.transform.SetParent(Nums[Mathf.Min(str.Length, Nums.Length - 1)].transform, false);
         Arrow.transform.localPosition = Vector3.zero;
 	}
 
