@@ -48,6 +48,7 @@ public class UITaskPanel : ButtonInterface
 		SetRedPoints();
 		//
 		backAction = back;
+		btnIndex = -1;
 		SetSelectButton(2);
 		//
 		ActiveFilledSprite.fillAmount = Singleton<PlayerData>.Instance.GetTaskLiveness()/100f;
