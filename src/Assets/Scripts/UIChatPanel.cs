@@ -77,6 +77,7 @@ public class UIChatPanel : ButtonInterface
 			{
 				obj = chatLabels[0];
 				chatLabels.RemoveAt(0);
+				chatLabels.Add(obj);
 			}
 			obj.GetComponent<ChatLabel>().Init( content[i][0],content[i][1]);
 			obj.transform.SetParent(ChatItems, false);
@@ -272,6 +273,7 @@ public class UIChatPanel : ButtonInterface
 		{
 			obj = chatLabels[0];
 			chatLabels.RemoveAt(0);
+			chatLabels.Add(obj);
 		}
 		TorredexManager.Instance.GetOldMessageList().Add(new string[]{nickName,message});
 		obj.GetComponent<ChatLabel>().Init(nickName,message);
