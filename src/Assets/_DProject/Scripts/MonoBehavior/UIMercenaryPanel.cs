@@ -225,7 +225,7 @@ public class UIMercenaryPanel : ButtonInterface
         ///
         /// UI引导
         ///
-        if(isGuide)
+        if(isGuide && Mercenarys.Count > 0)
         {
             Mercenarys[0].SetActive(false);
             mercenary = PrefabManager.instance.CreateObject("MercenaryIcon", Mercenarys[0].transform);
