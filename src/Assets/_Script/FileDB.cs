@@ -19,6 +19,10 @@ public class FileDB {
 	public static void Save(string key, string value)
 	{
 		if (saveObj == null) {
+			LoadFile(ConstSavePath);
+		}
+
+		if (saveObj == null) {
 			saveObj = new SaveObject(true);
 		}
 
@@ -52,7 +56,11 @@ public class FileDB {
 
 	public  static bool HasKey(string key)
 	{
-		return saveObj.saveFile.ContainsKey(key);
+		if (saveObj == null) {
+			LoadFile(ConstSavePath);
+		}
+
+		return saveObj != null && saveObj.saveFile.ContainsKey(key);
 	}
 
 	public static void DeleteKey(string key)
