@@ -673,6 +673,10 @@ public class ItemBag
 			inf = this.AddToMercenary(inf);
 			break;
 		}
+		if (inf == null)
+		{
+			return null;
+		}
 		List<ItemInfo> itemInList = this.GetItemInList(inf.GetItemType());
 		bool flag = false;
 		for (int i = 0; i < itemInList.Count; i++)
