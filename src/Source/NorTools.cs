@@ -82,7 +82,7 @@ public class NorTools {
             if (tmp < 0)
             {
 
-                tmp = 10000 + tmp;
+                tmp = 100000 + tmp;
 
             }
             return tmp / 1000.0f;
