@@ -58,10 +58,12 @@ public class ShopCurrencyTests : IClassFixture<Veteran>
     {
         string screen = player.Play("show WorldMap(Clone)/DiamondLabel", "click VIPBtn", "wait 2", "show WorldMap(Clone)/UI Root/VIPPanel(Clone)",
             "click WorldMap(Clone)/UI Root/VIPPanel(Clone)/RechargeBtn", "wait 1", "click BuyBtn[1]", "wait 2",
-            "show WorldMap(Clone)/DiamondLabel", "show WorldMap(Clone)/VipLabel");
+            "click WorldMap(Clone)/UI Root/RechargeStorePanel(Clone)/BackBtn", "wait 1", "click WorldMap(Clone)/UI Root/VIPPanel(Clone)/RechargeBtn", "wait 1",
+            "show WorldMap(Clone)/UI Root/RechargeStorePanel(Clone)", "show WorldMap(Clone)/DiamondLabel", "show WorldMap(Clone)/VipLabel");
 
         Assert.Contains("  VIPLevelLabel \"VIP 1   特权\"", screen);
         Assert.Contains("VipLabel \"0\"", screen);
+        Assert.Contains("FirstPayLabel \"首充再送60钻石\"", screen); // the first-pay gift is still there for the unpaid step
         Assert.Single(Regex.Matches(screen, "^DiamondLabel \"(\\d+)\"", RegexOptions.Multiline).Select(m => m.Groups[1].Value).Distinct());
     }
 }
