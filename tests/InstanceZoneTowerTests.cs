@@ -5,7 +5,8 @@ using Xunit;
 // Job 6: the instance zones (UIInstanceZones, SelectionDifficulty, InstanceZonesReward: pick a trial map and a
 // difficulty, fight its standing enemies in GameScene2D, the reward, the daily count) and the internal force
 // (UIInternalForce: practise, the seal's exp and level, the daily practices). The server opens maps 1 and 2 or 3
-// and 4 by the weekday, so each test clicks both buttons of its pair (the closed one is not found).
+// and 4 by the weekday (all four on Sundays), so a test clicks both buttons of its pair (the closed one is not
+// found) or the one that is open.
 public class InstanceZoneTowerTests : IClassFixture<Veteran>
 {
     readonly Veteran player;
@@ -56,13 +57,15 @@ public class InstanceZoneTowerTests : IClassFixture<Veteran>
     [Fact]
     public void AZoneRefusesAHigherDifficultyThanTheRoleAndAFourthTryOfTheDay()
     {
-        List<string> commands = new List<string> { "click InstanceZonesBtn", "wait 2", "click ChallengesBtn2", "click ChallengesBtn4", "wait 1",
+        // On Sundays both maps of the pair are open: every try goes to the one map.
+        string map = player.Play("click InstanceZonesBtn", "wait 2", "show InstanceZones(Clone)").Contains("ChallengesBtn4") ? "4" : "2";
+        List<string> commands = new List<string> { "click InstanceZonesBtn", "wait 2", "click ChallengesBtn" + map, "wait 1",
             "click Item2", "wait 0.5", "show" };
         for (int i = 0; i < 5; i++) // two tries more than the day's three, in case a sweep leaves an enemy standing
         {
-            commands.AddRange(Try("2 4").Concat(new[] { "click SureBtn", "wait 4" }));
+            commands.AddRange(Try(map).Concat(new[] { "click SureBtn", "wait 4" }));
         }
-        commands.AddRange(new[] { "click ChallengesBtn2", "click ChallengesBtn4", "wait 0.5", "show" });
+        commands.AddRange(new[] { "click ChallengesBtn" + map, "wait 0.5", "show" });
 
         string screen = player.Play(commands.ToArray());
 
