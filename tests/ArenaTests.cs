@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 11: the arena: set the team and skills, challenge an opponent the server holds, fight, see the rank list
+// The arena: set the team and skills, challenge an opponent the server holds, fight, see the rank list
 // and the records; the daily challenge count is kept; a challenge within the cool-down costs diamonds, the reward
 // shop arena coins.
 public class ArenaTests : IClassFixture<Veteran>

@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 3: a chat line is sent through the chat room and comes back into the chat panel with the sender's name; the
+// A chat line is sent through the chat room and comes back into the chat panel with the sender's name; the
 // lines shown are kept when the world map is built again; an empty line is not sent; a broadcast that a player's
 // game sends to the server scrolls on the map.
 public class ChatTests : IClassFixture<Veteran>

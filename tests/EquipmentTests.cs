@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 7: the equipment panel. Chips (a redeem code's mail) are composed into equipment, worn (the role's attributes
+// The equipment panel. Chips (a redeem code's mail) are composed into equipment, worn (the role's attributes
 // change), strengthened with 强化符 (item 6), and come back after a restart with the suit shown; the rules: strengthening
 // stops at the role's level cap, advancing needs level 10, a chip is neither strengthened nor worn.
 public class EquipmentTests : IClassFixture<Veteran>

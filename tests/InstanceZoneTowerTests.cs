@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// Job 6: the instance zones (UIInstanceZones, SelectionDifficulty, InstanceZonesReward: pick a trial map and a
+// The instance zones (UIInstanceZones, SelectionDifficulty, InstanceZonesReward: pick a trial map and a
 // difficulty, fight its standing enemies in GameScene2D, the reward, the daily count) and the internal force
 // (UIInternalForce: practise, the seal's exp and level, the daily practices). The server opens maps 1 and 2 or 3
 // and 4 by the weekday (all four on Sundays), so a test clicks both buttons of its pair (the closed one is not

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 4: the level battle. Level 1 of the battle map is played to a win (stars, rewards, saved) and to a loss (the
+// The level battle. Level 1 of the battle map is played to a win (stars, rewards, saved) and to a loss (the
 // enemies strike the player down) and a revival; a cleared level is swept; entering or sweeping with too little energy
 // is refused.
 public class LevelBattleTests : IClassFixture<Veteran>

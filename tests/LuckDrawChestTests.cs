@@ -3,7 +3,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 13: the luck draw's two boxes (silver for gold, free every ten minutes; gold for diamonds, free once a day),
+// The luck draw's two boxes (silver for gold, free every ten minutes; gold for diamonds, free once a day),
 // the fruit draw's bets, and a chest won in level 1 opened. The player starts with 10000 gold and 98 diamonds.
 public class LuckDrawChestTests : IClassFixture<Veteran>
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 16: a redeem code checked by the server sends a mail, whose attachment is collected; the sound switch is kept on
+// A redeem code checked by the server sends a mail, whose attachment is collected; the sound switch is kept on
 // the device; the role is renamed for diamonds; the player panel upgrades the role by the server's level; the rank
 // panel lists the players the server holds.
 public class MailSettingsRankTests : IClassFixture<Veteran>

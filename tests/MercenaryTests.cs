@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 8: the mercenary panel sets the team (the server's try mercenary among them), upgrades and raises stars;
+// The mercenary panel sets the team (the server's try mercenary among them), upgrades and raises stars;
 // the mercenary shop refreshes and sells for diamonds; all of it comes back after a restart.
 public class MercenaryTests : IClassFixture<Veteran>
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
-// Job 14: the shop (buy, refresh), diamonds changed to gold, energy bought, the recharge store (billing answers
+// The shop (buy, refresh), diamonds changed to gold, energy bought, the recharge store (billing answers
 // unpaid) and the VIP panel. The player starts with 10000 gold and 98 diamonds.
 public class ShopCurrencyTests : IClassFixture<Veteran>
 {

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
-// Jobs 9 and 10: the skills panel upgrades a skill for skill stones and sets the battle skills; a guardian spirit (secret
+// The skills panel upgrades a skill for skill stones and sets the battle skills; a guardian spirit (secret
 // book) is practised and advanced; the fighting spirit is practised up a level and its point spent; all come back on the
 // next start. Then the costs and limits they rest on.
 public class SkillsSpiritTests : IClassFixture<Veteran>

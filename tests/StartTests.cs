@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 1: register or log in, pick a server, create a role, load the player.
+// Register or log in, pick a server, create a role, load the player.
 public class StartTests
 {
     static string[] NewAccount(string account)

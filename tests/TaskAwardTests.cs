@@ -1,6 +1,6 @@
 using Xunit;
 
-// Job 15: tasks, achievements, the daily and the seven-day sign-in, the server-opening awards: a reward is paid
+// Tasks, achievements, the daily and the seven-day sign-in, the server-opening awards: a reward is paid
 // once, stays claimed after a restart, and is refused before it is earned.
 public class TaskAwardTests : IClassFixture<Veteran>
 {

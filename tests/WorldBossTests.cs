@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Xunit;
 
-// Job 12: the world boss: attack it (the server keeps its HP and the damage ranks), the rank list and rewards,
+// The world boss: attack it (the server keeps its HP and the damage ranks), the rank list and rewards,
 // inspire and revive for diamonds; the entry refused once the boss is killed. The tests run in the order of their
 // names: the last kills the boss, which then stays away for the hour.
 [TestCaseOrderer("ByName", "Tests")]

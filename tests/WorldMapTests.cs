@@ -1,6 +1,6 @@
 using Xunit;
 
-// Jobs 1, 2 and 5: a new role plays the tutorial battle and comes to the world map; started again, the same
+// A new role plays the tutorial battle and comes to the world map; started again, the same
 // player comes back with its data; the world map shows the player and opens a panel and returns from it.
 public class WorldMapTests : IClassFixture<Veteran>
 {
