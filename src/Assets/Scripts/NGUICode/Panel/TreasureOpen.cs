@@ -124,9 +124,9 @@ public class TreasureOpen : ButtonInterface
         for (int i = 0; i < listId.Count; i++)
         {
             int weight = chestWeight[type - 1][i];
-            if (randResult < weight)
+            if (randResult == weight)
             {
-                resultIndex = i;
+                resultIndex = i + 1;
                 break;
             }
         }
