@@ -16,7 +16,4 @@ public class ChestConfig : ConfigBase
 	public int Param1;
 	[Config]
 	public int Rare;
-
-	/// <summary>抽取时的累计权重(运行时计算)</summary>
-	public int tempWeight;
 }

@@ -85,7 +85,6 @@ public class TreasureOpen : ButtonInterface
                 if (GameDB.GetChestConfigs()[i].CompId1 != 0)
                 {
                     totalWeight[0] += GameDB.GetChestConfigs()[i].CompId1;
-                    GameDB.GetChestConfigs()[i].tempWeight = totalWeight[0];
                     chestList[0].Add(GameDB.GetChestConfigs()[i]);
                     chestWeight[0].Add(totalWeight[0]);
                 }
@@ -93,7 +92,6 @@ public class TreasureOpen : ButtonInterface
                 if (GameDB.GetChestConfigs()[i].CompId2 != 0)
                 {
                     totalWeight[1] += GameDB.GetChestConfigs()[i].CompId2;
-                    GameDB.GetChestConfigs()[i].tempWeight = totalWeight[1];
                     chestList[1].Add(GameDB.GetChestConfigs()[i]);
                     chestWeight[1].Add(totalWeight[1]);
                 }
@@ -101,7 +99,6 @@ public class TreasureOpen : ButtonInterface
                 if (GameDB.GetChestConfigs()[i].CompId3 != 0)
                 {
                     totalWeight[2] += GameDB.GetChestConfigs()[i].CompId3;
-                    GameDB.GetChestConfigs()[i].tempWeight = totalWeight[2];
                     chestList[2].Add(GameDB.GetChestConfigs()[i]);
                     chestWeight[2].Add(totalWeight[2]);
                 }
