@@ -90,11 +90,14 @@ public class SkillsSpiritTests : IClassFixture<Veteran>
         int lv = Numbers(screen, "LevelLabel \"LV(\\d+)\"")[0];
         int left = Numbers(screen, "TimeLabel \"00:00:(\\d+)\"")[0];
 
-        // Away for the rest of the practice: back in the game, it is done at once.
+        // Away for the rest of the practice: back in the game, it is done at once. Then a switch asked for during the
+        // next practice and confirmed after it has ended starts the book's practice again.
         Thread.Sleep(left * 1000);
-        screen = player.Play("click ExercisesBtn", "wait 1", "show item_0");
+        screen = player.Play("click ExercisesBtn", "wait 1", "show item_0", "click item_0", "wait 1", "click " + Book + "Exercise/PracticeBtn",
+            "wait 1", "click " + Book + "Exercise/PracticeBtn", "wait " + (15 * (lv + 1) + 1), "click YesBtn", "wait 1", "show " + Book + "Exercise");
 
         Assert.Contains("LevelLabel \"LV" + (lv + 1) + "\"", screen);
+        Assert.Contains("LevelLabel \"LV" + (lv + 2) + "\"\n  State\n    TimeLabel \"00:", screen);
     }
 
     [Fact]

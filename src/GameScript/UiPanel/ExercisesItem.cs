@@ -108,9 +108,9 @@ public class ExercisesItem : ButtonInterface {
     private void StopUpgrade()
     {
         var upInfo = Singleton<PlayerData>.Instance.GetUpgradeExciseInfo();
-        upInfo.SetStop();
         if (upInfo != null)
         {
+            upInfo.SetStop();
             if (refreshExer != null) refreshExer();
         }
         StartUpgrade();
