@@ -92,12 +92,12 @@ public class UIVIPPanel : ButtonInterface
             g.transform.parent = null;
             GameObject.Destroy(g);
         }
+        for (int i = 0; i < Items.Length; i++)
+        {
+            Items[i].SetActive(false);
+        }
         if (GameDB.GetVipConfig(showLevel).str1 != "0")
         {
-            for (int i = 0; i < Items.Length; i++)
-            {
-                Items[i].SetActive(false);
-            }
             if (GameDB.GetVipConfig(showLevel).addType == 4)
             {
                 Item1Label.SetText(GameDB.GetVipConfig(showLevel).str1);
