@@ -163,7 +163,7 @@ public abstract class ConfigBase
                             object obj = serializedIList[row];
                             if (obj == null) { continue; }
 
-                            if (genericArg.IsClass)
+                            if (genericArg.IsClass && genericArg != typeof(string))
                             {
                                 object entry = Activator.CreateInstance(genericArg);
                                 LoadItem(entry, (Dictionary<string, object>)obj);
